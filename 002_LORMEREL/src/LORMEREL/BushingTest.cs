@@ -1,0 +1,385 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+
+namespace LORMEREL
+{
+    public class BushingTest
+    {
+        #region FIELDS
+        private List<BushingTestResult> _bushingResults;
+        private List<BushingVFPFResult> _bushingVFPFResults;
+        private String _id;
+        #endregion
+
+        #region PROPERTIES
+        public Int32 BushingResultSize
+        {
+            get
+            {
+                return _bushingResults.Count;
+            }
+        }
+        public List<BushingTestResult> BushingResults
+        {
+            get
+            {
+                return _bushingResults;
+            }
+
+            set
+            {
+                _bushingResults = value;
+            }
+        }
+
+        public List<BushingVFPFResult> BushingVFPFResults
+        {
+            get
+            {
+                return _bushingVFPFResults;
+            }
+
+            set
+            {
+                _bushingVFPFResults = value;
+            }
+        }
+
+        public string ID
+        {
+            get
+            {
+                return _id;
+            }
+
+            set
+            {
+                _id = value;
+            }
+        }
+        #endregion
+
+        #region METHODS
+        public BushingTest()
+        {
+            _bushingResults = new List<BushingTestResult>();
+            _bushingVFPFResults = new List<BushingVFPFResult>();
+            ID = String.Empty;
+        }
+
+        public void ParseFromNode(XmlNode node)
+        {
+            if (node != null)
+            {
+                String s = node.Attributes.GetNamedItem("bushing-id")?.Value ?? "";
+                ID = s;
+
+                XmlNodeList nl = node.SelectNodes("bushing-test-results-set/bushing-test-results");
+
+                foreach (XmlNode n in nl)
+                {
+                    BushingTestResult result = ParseBushingData(n);
+                    BushingResults.Add(result);
+                }
+
+                nl = node.SelectNodes("bushing-vfpf-test-set/vfpf-test");
+                foreach (XmlNode n in nl)
+                {
+                    BushingVFPFResult result = ParseVFPFData(n);
+                    BushingVFPFResults.Add(result);
+                }
+            }
+        }
+
+        public BushingTestResult ParseBushingData(XmlNode node)
+        {
+            if (node != null)
+            {
+                BushingTestResult result = new BushingTestResult();
+
+                String s;
+
+                XmlAttributeCollection nl = node.Attributes;
+
+                s = nl.GetNamedItem("date-tested-utc")?.Value ?? "";
+                if (s != "")
+                {
+                    result.Date = Convert.ToDateTime(s);    
+                }
+                result.Rating = nl.GetNamedItem("rating-expert-system")?.Value ?? "";
+                result.Message = nl.GetNamedItem("message-expert-system")?.Value ?? "";
+
+                s = nl.GetNamedItem("requested-test-kV")?.Value ?? "";
+                if (s != "")
+                {
+                    result.RequestedkV = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("test-kV")?.Value ?? "";
+                if (s != "")
+                {
+                    result.TestkV = Convert.ToDouble(s);
+                }
+
+                result.TestCircuit = nl.GetNamedItem("test-circuit")?.Value ?? "";
+
+                s = nl.GetNamedItem("mA")?.Value ?? "";
+                if (s != "")
+                {
+                    result.mA = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("watts")?.Value ?? "";
+                if (s != "")
+                {
+                    result.Watts = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("measured-cap")?.Value ?? "";
+                if (s != "")
+                {
+                    result.Cap = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("correction-factor")?.Value ?? "";
+                if (s != "")
+                {
+                    result.Correction = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("pfm")?.Value ?? "";
+                if (s != "")
+                {
+                    result.Pfm = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("pfc")?.Value ?? "";
+                if (s != "")
+                {
+                    result.Pfc = Convert.ToDouble(s);
+                }
+
+                result.Insulation = nl.GetNamedItem("bushing-insulation")?.Value ?? "";
+
+                XmlNode subNode = node.SelectSingleNode("iwc-data");
+                if (subNode != null)
+                {
+                    result.HCIWCData = ParseIwcData(subNode);
+                }
+
+                return result;
+            }
+
+            return null;
+            
+        }
+
+        public BushingVFPFResult ParseVFPFData(XmlNode node)
+        {
+            if (node != null)
+            {
+                BushingVFPFResult result = new BushingVFPFResult();
+
+                String s;
+
+                XmlAttributeCollection nl = node.Attributes;
+
+                s = nl.GetNamedItem("date-tested-utc")?.Value ?? "";
+                if (s != "")
+                {
+                    result.DateTested = Convert.ToDateTime(s);
+                }
+
+                result.Circuit = nl.GetNamedItem("test-circuit")?.Value ?? "";
+                result.LineId = nl.GetNamedItem("line-id")?.Value ?? "";
+                result.Insulation = nl.GetNamedItem("insulation")?.Value ?? "";
+
+                s = nl.GetNamedItem("start-frequency")?.Value ?? "";
+                if (s != "")
+                {
+                    result.StartFreq = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("stop-frequency")?.Value ?? "";
+                if (s != "")
+                {
+                    result.StopFreq = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("temperature")?.Value ?? "";
+                if (s != "")
+                {
+                    result.Temp = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("arrhenius-temp-corrected")?.Value ?? "";
+                if (s != "")
+                {
+                    result.ArrheniusTemp = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("arrhenius-activation-energy")?.Value ?? "";
+                if (s != "")
+                {
+                    result.ArrheniusEnergy = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("arrhenius-measured-PF")?.Value ?? "";
+                if (s != "")
+                {
+                    result.ArrheniusPF = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("arrhenius-corrected-PF")?.Value ?? "";
+                if (s != "")
+                {
+                    result.ArrheniusCorrectedPF = Convert.ToDouble(s);
+                }
+
+                s = nl.GetNamedItem("arrhenius-tcf")?.Value ?? "";
+                if (s != "")
+                {
+                    result.ArrheniusTCF = Convert.ToDouble(s);
+                }
+
+                XmlNode subNode = node.SelectSingleNode("iwc-data");
+                if (subNode != null)
+                {
+                    result.HCIWCData = ParseIwcData(subNode);
+                }
+
+                subNode = node.SelectSingleNode("m7dual-cablestates");
+                if (subNode != null)
+                {
+                    result.DualCableState = ParseCableData(subNode);
+                }
+
+                subNode = node.SelectSingleNode("m7single-cablestates");
+                if (subNode != null)
+                {
+                    result.SingleCableState = ParseCableData(subNode);
+                }
+
+                return result;
+            }
+
+            return null;
+        }
+
+        public HCIWCData ParseIwcData(XmlNode node)
+        {
+            if (node != null)
+            {
+                HCIWCData result = new HCIWCData();
+
+                XmlAttributeCollection nl = node.Attributes;
+
+                String s;
+
+                s = nl.GetNamedItem("m-mtrL")?.Value ?? "";
+                if (s != "") result.MMtrL = Convert.ToDouble(s);
+
+                s = nl.GetNamedItem("w-mtrL")?.Value ?? "";
+                if (s != "") result.WMtrL = Convert.ToDouble(s);
+
+                s = nl.GetNamedItem("p-mtrL")?.Value ?? "";
+                if (s != "") result.PMtrL = Convert.ToDouble(s);
+
+                s = nl.GetNamedItem("m-mtrR")?.Value ?? "";
+                if (s != "") result.MMtrR = Convert.ToDouble(s);
+
+                s = nl.GetNamedItem("w-mtrR")?.Value ?? "";
+                if (s != "") result.WMtrR = Convert.ToDouble(s);
+
+                s = nl.GetNamedItem("p-mtrR")?.Value ?? "";
+                if (s != "") result.PMtrR = Convert.ToDouble(s);
+
+                return result;
+            }
+
+            return null;
+        }
+
+        public BushingVFPFCableState ParseCableData(XmlNode node)
+        {
+            if (node != null)
+            {
+                BushingVFPFCableState result = new BushingVFPFCableState();
+
+                XmlAttributeCollection nl = node.Attributes;
+
+                String s;
+                s = nl.GetNamedItem("HV1")?.Value ?? "";
+                result.HV1 = s;
+
+                s = nl.GetNamedItem("HV2")?.Value ?? "";
+                result.HV2 = s;
+
+                s = nl.GetNamedItem("LV1")?.Value ?? "";
+                result.LV1 = s;
+
+                s = nl.GetNamedItem("LV2")?.Value ?? "";
+                result.LV2 = s;
+
+                s = nl.GetNamedItem("LV3")?.Value ?? "";
+                result.LV3 = s;
+
+                s = nl.GetNamedItem("LVN")?.Value ?? "";
+                result.LVN = s;
+
+                s = nl.GetNamedItem("M1")?.Value ?? "";
+                result.M1 = s;
+
+                s = nl.GetNamedItem("M2")?.Value ?? "";
+                result.M2 = s;
+
+                s = nl.GetNamedItem("M3")?.Value ?? "";
+                result.M3 = s;
+
+                s = nl.GetNamedItem("MG")?.Value ?? "";
+                result.MG = s;
+
+                return result;
+            }
+
+            return null;
+        }
+
+        //Copies the designation of the matching bushing to its test results
+        public void ParseDesignation(List<Bushing> bushings)
+        {
+            foreach (Bushing bushing in bushings)
+            {
+                if (ID == bushing.ID)
+                {
+                    foreach (BushingTestResult result in BushingResults)
+                    {
+                        result.Designation = bushing.Designation;
+                    }
+                }
+            }
+        }
+
+        public String GetDataAsString()
+        {
+            String s = string.Empty;
+
+            for (Int32 i = 0; i < BushingResults.Count(); ++i)
+            {
+                s += "Bushing Result " + i.ToString() + ";\n";
+                s += BushingResults[i].GetDataAsString();
+            }
+            s += "Bushing VFPF Data\n";
+            for (Int32 i = 0; i < BushingVFPFResults.Count(); ++i)
+            {
+                s += "Bushing VFPF Result " + i.ToString() + ";\n";
+                s += BushingVFPFResults[i].GetDataAsString();
+            }
+
+            return s;
+        }
+        #endregion
+    }
+}
