@@ -245,7 +245,7 @@ namespace LORMEREL
             + "pfc, " + Pfc.ToString() + ";\n"
             + "Correction Factor, " + Correction.ToString() + ";\n"
             + "Insulation, " + Insulation + ";\n"
-            + HCIWCData.GetDataAsString();
+            + (HCIWCData?.GetDataAsString() ?? "");
         }
         #endregion
     }

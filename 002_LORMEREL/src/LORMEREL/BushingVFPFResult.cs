@@ -242,9 +242,9 @@ namespace LORMEREL
             + "Arrhenius PF, " + ArrheniusPF.ToString() + ";\n"
             + "Arrhenius Corrected PF, " + ArrheniusCorrectedPF.ToString() + ";\n"
             + "Arrhenius TCF, " + ArrheniusTCF.ToString() + ";\n"
-            + HCIWCData.GetDataAsString()
-            + "Dual Cable State: \n" + DualCableState.GetDataAsString()
-            + "Single Cable State: \n" + SingleCableState.GetDataAsString();
+            + (HCIWCData?.GetDataAsString() ?? "")
+            + "Dual Cable State: \n" + (DualCableState?.GetDataAsString() ?? "")
+            + "Single Cable State: \n" + (SingleCableState?.GetDataAsString() ?? "");
         }
         #endregion
     }

@@ -558,7 +558,7 @@ namespace LORMEREL
                         LeakageTests.Add(lt);
                     }
                 }
-                foreach (XmlNode tnode in xNode.SelectNodes("leakage-reactance-single-phase-test-set/leakage-reactance-single-phase-testHT"))
+                foreach (XmlNode tnode in xNode.SelectNodes("leakage-reactance-single-phase-test-setHT/leakage-reactance-single-phase-testHT"))
                 {
                     LeakageTest lt = new LeakageTest();
                     lt.ParseFromNode(tnode);

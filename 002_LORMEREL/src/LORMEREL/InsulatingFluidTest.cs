@@ -197,7 +197,7 @@ namespace LORMEREL
                 if (value != "") { result.Percent25 = Convert.ToDouble(value); }
                 value = ((XmlAttribute)attrColl.GetNamedItem("percent-pf-100c"))?.Value ?? "";
                 if (value != "") { result.Percent100 = Convert.ToDouble(value); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("water-ontent"))?.Value ?? "";
+                value = ((XmlAttribute)attrColl.GetNamedItem("water-content"))?.Value ?? "";
                 if (value != "") { result.WaterContent = Convert.ToDouble(value); }
                 value = ((XmlAttribute)attrColl.GetNamedItem("neutral-num"))?.Value ?? "";
                 if (value != "") { result.NeutralNum = Convert.ToDouble(value); }

@@ -144,6 +144,12 @@ namespace LORMEREL
                 else
                     result.DeltaAvgImpedance = 0;
 
+                value = attributes.GetNamedItem("delta-avg-reactance")?.Value ?? "";
+                if (value != "")
+                    result.DeltaAvgReactance = Convert.ToDouble(value);
+                else
+                    result.DeltaAvgReactance = 0;
+
                 XmlNode newNode = node.SelectSingleNode("lr-results-fields");
                 result.ResultField = ParseResultData(newNode);
 

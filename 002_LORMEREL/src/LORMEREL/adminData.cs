@@ -235,7 +235,7 @@ namespace LORMEREL
             TravelTime = attrCollection.GetNamedItem("travel-time")?.Value ?? "";
             Duration = attrCollection.GetNamedItem("duration")?.Value ?? "";
 
-            string crewSizestr = attrCollection.GetNamedItem("Crew-size")?.Value ?? "";
+            string crewSizestr = attrCollection.GetNamedItem("crew-size")?.Value ?? "";
             if (crewSizestr != "")
                 CrewSize = Convert.ToInt32(crewSizestr);
 
