@@ -68,14 +68,16 @@ namespace CmnDatabaseExt
                     connection.Open();
                     using (SqlDataReader reader = command.ExecuteReader())
                     {
+                        PropertyInfo[] props = new PropertyInfo[reader.FieldCount];
+                        for (int i = 0; i < props.Length; i++)
+                            props[i] = typeof(T).GetProperty(reader.GetName(i));
                         while (reader.Read())
                         {
                             T row = new T();
-                            for (int i = 0; i < reader.FieldCount; i++)
+                            for (int i = 0; i < props.Length; i++)
                             {
-                                PropertyInfo prop = typeof(T).GetProperty(reader.GetName(i));
-                                if (prop != null && !reader.IsDBNull(i))
-                                    prop.SetValue(row, reader.GetValue(i), null);
+                                if (props[i] != null && !reader.IsDBNull(i))
+                                    props[i].SetValue(row, reader.GetValue(i), null);
                             }
                             yield return row;
                         }
