@@ -1,6 +1,7 @@
 namespace Tests
 {
     using System;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Xml;
@@ -32,6 +33,9 @@ namespace Tests
             TwoWindingTransformerNameplate np = dta.TwoWindingNameplate;
             Assert.Equal("TwoWindingTransformer", np.WindingNameplateData.ApparatusType);
             Assert.Equal("NP-555", np.WindingNameplateData.SerialNumber);
+            Assert.Equal("T-100", np.WindingNameplateData.AssetID);
+            Assert.Equal("", np.WindingNameplateData.CompanyName);
+            Assert.Equal("Mineral oil", np.WindingNameplateData.Coolant);
             Assert.Equal("Acme", np.WindingNameplateData.Manufacturer);
             Assert.Equal("69", np.WindingNameplateData.RatedKv0);
             Assert.Equal("13.8", np.WindingNameplateData.RatedKv1);
@@ -173,6 +177,8 @@ namespace Tests
 
             Assert.True(dta.IsThreeWinding);
             Assert.Equal("4.16", dta.ThreeWindingNameplate.WindingNameplateData.RatedKv2);
+            Assert.Equal("DT-1", dta.ThreeWindingNameplate.WindingNameplateData.AssetID);
+            Assert.Equal("", dta.ThreeWindingNameplate.WindingNameplateData.CompanyLocation);
             Assert.Equal("LR-HT", Assert.Single(dta.ThreeWindingNameplate.LeakageReactanceHTNameplates).ID);
             DTASession session = Assert.Single(dta.TransformerSessions);
             Assert.Equal(0.003, Assert.Single(session.WindingResistance.Tertiary).Field.CalcRes1);
@@ -277,6 +283,74 @@ namespace Tests
         }
 
         [Fact]
+        public void ImportFile_UnderACommaDecimalCulture_ReadsTheDotDecimals()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                DTAClass dta = Import("TwoWinding.xml");
+                AdminData admin = new AdminData();
+                using (XmlReader reader = XmlReader.Create(new StringReader("<test-conditions air-temp=\"18.5\"/>")))
+                {
+                    reader.MoveToContent();
+                    admin.ReadXml(reader);
+                }
+
+                DTASession session = dta.TransformerSessions[0];
+                Assert.Equal(1.725, Assert.Single(dta.TwoWindingNameplate.TapChangerNameplates).StepkV);
+                Assert.Equal(21.5, session.Admin.AirTemp);
+                Assert.Equal(18.5, admin.AirTemp);
+                Assert.Equal(250.5, session.BushingTests[0].BushingResults[0].Cap);
+                Assert.Equal(0.25, Assert.Single(session.Overall.OverallTestResults).Pfm);
+                Assert.Equal(0.5, Assert.Single(session.Arrester.ArresterTestResults).mA);
+                Assert.Equal(20.5, Assert.Single(Assert.Single(session.ExcitationTests).ExcitationResults).mA1);
+                Assert.Equal(0.1, Assert.Single(Assert.Single(session.HotCollarTests).HotCollarTestResults).mA);
+                Assert.Equal(5.01, Assert.Single(Assert.Single(session.DobleTTRTests).DobleTTRTestResults).Ratio1);
+                Assert.Equal(69000.5, Assert.Single(session.WindingResistance.Primary).RatedVoltage);
+                Assert.Equal(0.512, Assert.Single(session.WindingResistance.Primary).Field.CalcRes1);
+                Assert.Equal(69000.5, Assert.Single(session.DemagnetizationTests).RatedVoltage);
+                Assert.Equal(0.5, Assert.Single(session.LeakageTests[0].LeakageTestResults).DeltaAvgImpedance);
+                Assert.Equal(5.02, Assert.Single(Assert.Single(session.LVTTRTests).LVTTRTestResults).BenchRatio);
+                Assert.Equal(2.5, Assert.Single(Assert.Single(session.OLTCDRMTests).OLTCDRMResults).DCLimit);
+                InsulatingFluidTest fluid = Assert.Single(session.InsulatingFluidTests);
+                Assert.Equal(0.5, fluid.GasCG);
+                Assert.Equal(0.05, Assert.Single(fluid.InsulatingFluidResults).PF);
+                Assert.Equal(14.5, Assert.Single(fluid.OilQualityResults).WaterContent);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ImportFile_TestsWithoutTheirFlags_ReadThemAsFalse()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "<dta><Apparatus>TwoWindingTransformer</Apparatus><two-winding-transformer-nameplate apparatus-type=\"TwoWindingTransformer\"/>"
+                + "<dta-sessions><dta-session><two-winding-transformer>"
+                + "<m7winding-resistance-tests-winding-1><m7winding-resistance-test-set><m7winding-resistance-test/></m7winding-resistance-test-set></m7winding-resistance-tests-winding-1>"
+                + "<demagnetization-test-set><demagnetization-test-results-set><demagnetization-test-results>"
+                + "<demagnetization-excitation-test1/><demagnetization-demag-test voltage-ac=\"10\"/>"
+                + "</demagnetization-test-results></demagnetization-test-results-set></demagnetization-test-set>"
+                + "</two-winding-transformer></dta-session></dta-sessions></dta>");
+            DTAClass dta = new DTAClass();
+
+            dta.ImportFile(path);
+            File.Delete(path);
+
+            DTASession session = Assert.Single(dta.TransformerSessions);
+            WindingResistanceTestResult resistance = Assert.Single(session.WindingResistance.Primary);
+            Assert.False(resistance.Standard);
+            Assert.False(resistance.Included);
+            DemagnetizationTestResult demag = Assert.Single(Assert.Single(session.DemagnetizationTests).DemagnetizationTestResults);
+            Assert.Equal(10, demag.ACVoltage);
+            Assert.False(demag.Phase1Completion);
+            Assert.False(Assert.Single(demag.ExcitationResults).Included);
+        }
+
+        [Fact]
         public void ReadXml_ReadsAdminDataAndTestConditions()
         {
             AdminData admin = new AdminData();
@@ -293,6 +367,7 @@ namespace Tests
             Assert.Equal(4, admin.CrewSize);
             Assert.Equal("WO-1", admin.WorkOrder);
             Assert.Equal(new[] { "5.1", "2.0" }, admin.AdminTests.Select(t => t.FirmwareVersion));
+            Assert.Equal(new[] { "Overall", "Ratio" }, admin.AdminTests.Select(t => t.TestName));
             Assert.Equal(18.5, admin.AirTemp);
             Assert.Equal(55, admin.Humidity);
         }
@@ -311,9 +386,19 @@ namespace Tests
                 three.ParseAttributesFromReader(reader);
                 bushing.ParseAttributes(reader);
             }
+            using (XmlReader reader = XmlReader.Create(new StringReader(
+                "<np apparatus=\"AirBlastBreaker\" tv-winding=\"Wye\" kV-2=\"4.16\" TVWindingLine=\"LL\"/>")))
+            {
+                reader.MoveToContent();
+                TwoWindingNameplate breaker = new TwoWindingNameplate();
+                breaker.ParseAttributesFromReader(reader);
+                Assert.Equal("AirBlastBreaker", breaker.ApparatusType);
+                three.ParseAttributesFromReader(reader);
+            }
 
             Assert.Equal(new[] { "T-1", "new", "Acme", "VoltageRegulator" }, new[] { two.AssetID, two.SerialNumber, two.Manufacturer, two.ApparatusType });
             Assert.Equal(new[] { "T-1", "new", "Acme" }, new[] { three.AssetID, three.SerialNumber, three.Manufacturer });
+            Assert.Equal(new[] { "Wye", "4.16", "LL" }, new[] { three.TVWinding, three.RatedKv2, three.KvEnteredAs2 });
             Assert.Equal("H3", bushing.BushingDesignation);
             Assert.Equal("", bushing.RatedkV);
         }

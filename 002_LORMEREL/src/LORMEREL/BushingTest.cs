@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -114,13 +115,13 @@ namespace LORMEREL
                 s = nl.GetNamedItem("requested-test-kV")?.Value ?? "";
                 if (s != "")
                 {
-                    result.RequestedkV = Convert.ToDouble(s);
+                    result.RequestedkV = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("test-kV")?.Value ?? "";
                 if (s != "")
                 {
-                    result.TestkV = Convert.ToDouble(s);
+                    result.TestkV = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 result.TestCircuit = nl.GetNamedItem("test-circuit")?.Value ?? "";
@@ -128,37 +129,37 @@ namespace LORMEREL
                 s = nl.GetNamedItem("mA")?.Value ?? "";
                 if (s != "")
                 {
-                    result.mA = Convert.ToDouble(s);
+                    result.mA = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("watts")?.Value ?? "";
                 if (s != "")
                 {
-                    result.Watts = Convert.ToDouble(s);
+                    result.Watts = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("measured-cap")?.Value ?? "";
                 if (s != "")
                 {
-                    result.Cap = Convert.ToDouble(s);
+                    result.Cap = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("correction-factor")?.Value ?? "";
                 if (s != "")
                 {
-                    result.Correction = Convert.ToDouble(s);
+                    result.Correction = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("pfm")?.Value ?? "";
                 if (s != "")
                 {
-                    result.Pfm = Convert.ToDouble(s);
+                    result.Pfm = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("pfc")?.Value ?? "";
                 if (s != "")
                 {
-                    result.Pfc = Convert.ToDouble(s);
+                    result.Pfc = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 result.Insulation = nl.GetNamedItem("bushing-insulation")?.Value ?? "";
@@ -199,49 +200,49 @@ namespace LORMEREL
                 s = nl.GetNamedItem("start-frequency")?.Value ?? "";
                 if (s != "")
                 {
-                    result.StartFreq = Convert.ToDouble(s);
+                    result.StartFreq = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("stop-frequency")?.Value ?? "";
                 if (s != "")
                 {
-                    result.StopFreq = Convert.ToDouble(s);
+                    result.StopFreq = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("temperature")?.Value ?? "";
                 if (s != "")
                 {
-                    result.Temp = Convert.ToDouble(s);
+                    result.Temp = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("arrhenius-temp-corrected")?.Value ?? "";
                 if (s != "")
                 {
-                    result.ArrheniusTemp = Convert.ToDouble(s);
+                    result.ArrheniusTemp = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("arrhenius-activation-energy")?.Value ?? "";
                 if (s != "")
                 {
-                    result.ArrheniusEnergy = Convert.ToDouble(s);
+                    result.ArrheniusEnergy = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("arrhenius-measured-PF")?.Value ?? "";
                 if (s != "")
                 {
-                    result.ArrheniusPF = Convert.ToDouble(s);
+                    result.ArrheniusPF = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("arrhenius-corrected-PF")?.Value ?? "";
                 if (s != "")
                 {
-                    result.ArrheniusCorrectedPF = Convert.ToDouble(s);
+                    result.ArrheniusCorrectedPF = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 s = nl.GetNamedItem("arrhenius-tcf")?.Value ?? "";
                 if (s != "")
                 {
-                    result.ArrheniusTCF = Convert.ToDouble(s);
+                    result.ArrheniusTCF = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
                 XmlNode subNode = node.SelectSingleNode("iwc-data");
@@ -279,22 +280,22 @@ namespace LORMEREL
                 String s;
 
                 s = nl.GetNamedItem("m-mtrL")?.Value ?? "";
-                if (s != "") result.MMtrL = Convert.ToDouble(s);
+                if (s != "") result.MMtrL = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
                 s = nl.GetNamedItem("w-mtrL")?.Value ?? "";
-                if (s != "") result.WMtrL = Convert.ToDouble(s);
+                if (s != "") result.WMtrL = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
                 s = nl.GetNamedItem("p-mtrL")?.Value ?? "";
-                if (s != "") result.PMtrL = Convert.ToDouble(s);
+                if (s != "") result.PMtrL = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
                 s = nl.GetNamedItem("m-mtrR")?.Value ?? "";
-                if (s != "") result.MMtrR = Convert.ToDouble(s);
+                if (s != "") result.MMtrR = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
                 s = nl.GetNamedItem("w-mtrR")?.Value ?? "";
-                if (s != "") result.WMtrR = Convert.ToDouble(s);
+                if (s != "") result.WMtrR = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
                 s = nl.GetNamedItem("p-mtrR")?.Value ?? "";
-                if (s != "") result.PMtrR = Convert.ToDouble(s);
+                if (s != "") result.PMtrR = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
                 return result;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using SOLNOREX;
@@ -673,7 +674,7 @@ namespace LORMEREL
                     {
                         if (arrestor.RatedKV != "")
                         {
-                            atr.RatedkV = Convert.ToDouble(arrestor.RatedKV);
+                            atr.RatedkV = Convert.ToDouble(arrestor.RatedKV, CultureInfo.InvariantCulture);
                         }
                         atr.Type = arrestor.Type;
                         atr.Manufacturer = arrestor.Manufacturer;
@@ -702,7 +703,7 @@ namespace LORMEREL
                     {
                         if (arrestor.RatedKV != "")
                         {
-                            atr.RatedkV = Convert.ToDouble(arrestor.RatedKV);
+                            atr.RatedkV = Convert.ToDouble(arrestor.RatedKV, CultureInfo.InvariantCulture);
                         }
                         atr.Type = arrestor.Type;
                         atr.Manufacturer = arrestor.Manufacturer;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -271,7 +272,7 @@ namespace LORMEREL
 				string temp = collection.GetNamedItem("rated-volts")?.Value ?? "";
 				if (temp != "")
 				{
-					RatedVoltage = Convert.ToDouble(temp);
+					RatedVoltage = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -302,29 +303,29 @@ namespace LORMEREL
 					temp = collection.GetNamedItem("voltage-ac")?.Value ?? "";
 					if(temp != "")
 					{
-						data.ACVoltage = Convert.ToDouble(temp);
+						data.ACVoltage = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("current-c")?.Value ?? "";
 					if (temp != "")
 					{
-						data.DCImpedance = Convert.ToDouble(temp);
+						data.DCImpedance = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("dc-voltage-limit")?.Value ?? "";
 					if (temp != "")
 					{
-						data.DCVoltage = Convert.ToDouble(temp);
+						data.DCVoltage = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("frequency")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Frequency = Convert.ToDouble(temp);
+						data.Frequency = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("phase-a-test-completed")?.Value ?? "";
-					data.Phase1Completion = Convert.ToBoolean(temp);
+					data.Phase1Completion = temp != "" && Convert.ToBoolean(temp);
 					temp = collection.GetNamedItem("phase-b-test-completed")?.Value ?? "";
-					data.Phase2Completion = Convert.ToBoolean(temp);
+					data.Phase2Completion = temp != "" && Convert.ToBoolean(temp);
 					temp = collection.GetNamedItem("phase-c-test-completed")?.Value ?? "";
-					data.Phase3Completion = Convert.ToBoolean(temp);
+					data.Phase3Completion = temp != "" && Convert.ToBoolean(temp);
 					temp = collection.GetNamedItem("date-tested-utc")?.Value ?? "";
 					if (temp != "")
 					{
@@ -349,7 +350,7 @@ namespace LORMEREL
 				data.Detc = collection.GetNamedItem("detc")?.Value ?? "";
 				data.Ltc = collection.GetNamedItem("ltc")?.Value ?? "";
 				temp = collection.GetNamedItem("include-in-plot")?.Value ?? "";
-				data.Included = Convert.ToBoolean(temp);
+				data.Included = temp != "" && Convert.ToBoolean(temp);
 				data.DetcLabel = collection.GetNamedItem("detc-id")?.Value ?? "";
 				data.LtcLabel = collection.GetNamedItem("ltc-id")?.Value ?? "";
 				XmlNode excitingCurrentNode = node.SelectSingleNode("exciting-current-fields");
@@ -367,7 +368,7 @@ namespace LORMEREL
 					temp = collection.GetNamedItem("test-kV")?.Value ?? "";
 					if (temp != "")
 					{
-						data.TestKV = Convert.ToDouble(temp);
+						data.TestKV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					data.Circuit1 = collection.GetNamedItem("test-circuit-1")?.Value ?? "";
 					data.Circuit2 = collection.GetNamedItem("test-circuit-2")?.Value ?? "";
@@ -375,47 +376,47 @@ namespace LORMEREL
 					temp = collection.GetNamedItem("mA-1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.mA1 = Convert.ToDouble(temp);
+						data.mA1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("mA-2")?.Value ?? "";
 					if (temp != "")
 					{
-						data.mA2 = Convert.ToDouble(temp);
+						data.mA2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("mA-3")?.Value ?? "";
 					if (temp != "")
 					{
-						data.mA3 = Convert.ToDouble(temp);
+						data.mA3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("watts-1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Loss1 = Convert.ToDouble(temp);
+						data.Loss1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("watts-2")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Loss2 = Convert.ToDouble(temp);
+						data.Loss2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("watts-3")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Loss3 = Convert.ToDouble(temp);
+						data.Loss3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("actualkv-1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.kV1 = Convert.ToDouble(temp);
+						data.kV1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("actualkv-2")?.Value ?? "";
 					if(temp != "")
 					{
-						data.kV2 = Convert.ToDouble(temp);
+						data.kV2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("actualkv-3")?.Value ?? "";
 					if(temp != "")
 					{
-						data.kV3 = Convert.ToDouble(temp);
+						data.kV3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					data.LC1 = collection.GetNamedItem("l-or-c-1")?.Value ?? "";
 					data.LC2 = collection.GetNamedItem("l-or-c-2")?.Value ?? "";
@@ -449,32 +450,32 @@ namespace LORMEREL
 				string temp = collection.GetNamedItem("m-mtrL")?.Value ?? "";
 				if (temp != "")
 				{
-					data.MMtrL = Convert.ToDouble(temp);
+					data.MMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("w-mtrL")?.Value ?? "";
 				if (temp != "")
 				{
-					data.WMtrL = Convert.ToDouble(temp);
+					data.WMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("p-mtrL")?.Value ?? "";
 				if (temp != "")
 				{
-					data.PMtrL = Convert.ToDouble(temp);
+					data.PMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("m-mtrR")?.Value ?? "";
 				if (temp != "")
 				{
-					data.MMtrR = Convert.ToDouble(temp);
+					data.MMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("w-mtrR")?.Value ?? "";
 				if (temp != "")
 				{
-					data.WMtrR = Convert.ToDouble(temp);
+					data.WMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("p-mtrR")?.Value ?? "";
 				if (temp != "")
 				{
-					data.PMtrR = Convert.ToDouble(temp);
+					data.PMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 
 				return data;

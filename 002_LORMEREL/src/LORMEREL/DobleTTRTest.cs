@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -88,88 +89,88 @@ namespace LORMEREL
 					temp = collection.GetNamedItem("requested-test-kV")?.Value ?? "";
 					if (temp != "")
 					{
-						data.RequestedkV = Convert.ToDouble(temp);
+						data.RequestedkV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("test-kV")?.Value ?? "";
 					if (temp != "")
 					{
-						data.TestkV = Convert.ToDouble(temp);
+						data.TestkV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					data.Circuit = collection.GetNamedItem("test-circuit")?.Value ?? "";
 					temp = collection.GetNamedItem("np-volt1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.HV = Convert.ToDouble(temp);
+						data.HV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("np-volt2")?.Value ?? "";
 					if (temp != "")
 					{
-						data.LV = Convert.ToDouble(temp);
+						data.LV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("np-volt1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.HV = Convert.ToDouble(temp);
+						data.HV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("calratio")?.Value ?? "";
 					if (temp != "")
 					{
-						data.CalcRatio = Convert.ToDouble(temp);
+						data.CalcRatio = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("ratio-1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Ratio1 = Convert.ToDouble(temp);
+						data.Ratio1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("ratio-2")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Ratio2 = Convert.ToDouble(temp);
+						data.Ratio2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("ratio-3")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Ratio3 = Convert.ToDouble(temp);
+						data.Ratio3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("min-limit")?.Value ?? "";
 					if (temp != "")
 					{
-						data.MinLimit = Convert.ToDouble(temp);
+						data.MinLimit = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("max-limit")?.Value ?? "";
 					if (temp != "")
 					{
-						data.MaxLimit = Convert.ToDouble(temp);
+						data.MaxLimit = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("deviation-1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Deviation1 = Convert.ToDouble(temp);
+						data.Deviation1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("deviation-2")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Deviation2 = Convert.ToDouble(temp);
+						data.Deviation2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("deviation-3")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Deviation3 = Convert.ToDouble(temp);
+						data.Deviation3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("angle-1")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Angle1 = Convert.ToDouble(temp);
+						data.Angle1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("angle-2")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Angle2 = Convert.ToDouble(temp);
+						data.Angle2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					temp = collection.GetNamedItem("angle-3")?.Value ?? "";
 					if (temp != "")
 					{
-						data.Angle3 = Convert.ToDouble(temp);
+						data.Angle3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 					}
 					data.WindingID = collection.GetNamedItem("wdg-id")?.Value ?? "";
 					data.WindingTap = collection.GetNamedItem("wdg-tap")?.Value ?? "";
@@ -206,32 +207,32 @@ namespace LORMEREL
 				string temp = collection.GetNamedItem("m-mtrL")?.Value ?? "";
 				if (temp != "")
 				{
-					data.MMtrL = Convert.ToDouble(temp);
+					data.MMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("w-mtrL")?.Value ?? "";
 				if (temp != "")
 				{
-					data.WMtrL = Convert.ToDouble(temp);
+					data.WMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("p-mtrL")?.Value ?? "";
 				if (temp != "")
 				{
-					data.PMtrL = Convert.ToDouble(temp);
+					data.PMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("m-mtrR")?.Value ?? "";
 				if (temp != "")
 				{
-					data.MMtrR = Convert.ToDouble(temp);
+					data.MMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("w-mtrR")?.Value ?? "";
 				if (temp != "")
 				{
-					data.WMtrR = Convert.ToDouble(temp);
+					data.WMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 				temp = collection.GetNamedItem("p-mtrR")?.Value ?? "";
 				if (temp != "")
 				{
-					data.PMtrR = Convert.ToDouble(temp);
+					data.PMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
 				}
 
 				return data;

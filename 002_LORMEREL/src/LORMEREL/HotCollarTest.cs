@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -74,23 +75,23 @@ namespace LORMEREL
                 temp = (att.GetNamedItem("requested-test-kV") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.RequestedkV = System.Convert.ToDouble(temp);
+                    data.RequestedkV = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("test-kV") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.TestkV = System.Convert.ToDouble(temp);
+                    data.TestkV = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 data.TestCircuit = (att.GetNamedItem("test-circuit") as System.Xml.XmlAttribute)?.Value ?? "";
                 temp = (att.GetNamedItem("mA") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.mA = System.Convert.ToDouble(temp);
+                    data.mA = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("watts") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.Watts = System.Convert.ToDouble(temp);
+                    data.Watts = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 data.Id = (att.GetNamedItem("bushing-id") as System.Xml.XmlAttribute)?.Value ?? "";
                 data.SerialNum = (att.GetNamedItem("bushing-serial-num") as System.Xml.XmlAttribute)?.Value ?? "";
@@ -133,32 +134,32 @@ namespace LORMEREL
                 temp = (att.GetNamedItem("m-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrL = System.Convert.ToDouble(temp);
+                    data.MMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("w-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrL = System.Convert.ToDouble(temp);
+                    data.WMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("p-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrL = System.Convert.ToDouble(temp);
+                    data.PMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("m-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrR = System.Convert.ToDouble(temp);
+                    data.MMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("w-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrR = System.Convert.ToDouble(temp);
+                    data.WMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("p-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrR = System.Convert.ToDouble(temp);
+                    data.PMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 return data;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace LORMEREL
@@ -140,13 +141,13 @@ namespace LORMEREL
 
                 value = attributes.GetNamedItem("delta-avg-impedance")?.Value ?? "";
                 if (value != "")
-                    result.DeltaAvgImpedance = Convert.ToDouble(value);
+                    result.DeltaAvgImpedance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     result.DeltaAvgImpedance = 0;
 
                 value = attributes.GetNamedItem("delta-avg-reactance")?.Value ?? "";
                 if (value != "")
-                    result.DeltaAvgReactance = Convert.ToDouble(value);
+                    result.DeltaAvgReactance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     result.DeltaAvgReactance = 0;
 
@@ -182,39 +183,39 @@ namespace LORMEREL
 
                 value = attributes.GetNamedItem("current")?.Value ?? "";
                 if (value != "")
-                    resultField.Current = Convert.ToDouble(value);
+                    resultField.Current = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("voltage-out")?.Value ?? "";
                 if (value != "")
-                    resultField.VoltageOut = Convert.ToDouble(value);
+                    resultField.VoltageOut = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("voltage")?.Value ?? "";
                 if (value != "")
-                    resultField.Voltage = Convert.ToDouble(value);
+                    resultField.Voltage = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("watts")?.Value ?? "";
                 if (value != "")
-                    resultField.Watts = Convert.ToDouble(value);
+                    resultField.Watts = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("pfm")?.Value ?? "";
                 if (value != "")
-                    resultField.Pfm = Convert.ToDouble(value);
+                    resultField.Pfm = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("inductance")?.Value ?? "";
                 if (value != "")
-                    resultField.Inductance = Convert.ToDouble(value);
+                    resultField.Inductance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("resistance")?.Value ?? "";
                 if (value != "")
-                    resultField.Resistance = Convert.ToDouble(value);
+                    resultField.Resistance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("impedance")?.Value ?? "";
                 if (value != "")
-                    resultField.Impedance = Convert.ToDouble(value);
+                    resultField.Impedance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 value = attributes.GetNamedItem("reactance")?.Value ?? "";
                 if (value != "")
-                    resultField.Reactance = Convert.ToDouble(value);
+                    resultField.Reactance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
 
                 return resultField;
             }
@@ -232,19 +233,19 @@ namespace LORMEREL
 
                 value = attributes.GetNamedItem("bmp-impedance")?.Value ?? "";
                 if (value != "")
-                    impedanceField.BmpImpedance = Convert.ToDouble(value);
+                    impedanceField.BmpImpedance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     impedanceField.BmpImpedance = 0;
 
                 value = attributes.GetNamedItem("percent-impedance")?.Value ?? "";
                 if (value != "")
-                    impedanceField.PercentImpedance = Convert.ToDouble(value);
+                    impedanceField.PercentImpedance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     impedanceField.PercentImpedance = 0;
 
                 value = attributes.GetNamedItem("delta-bmp-impedance")?.Value ?? "";
                 if (value != "")
-                    impedanceField.DeltaImpedance = Convert.ToDouble(value);
+                    impedanceField.DeltaImpedance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     impedanceField.DeltaImpedance = 0;
 
@@ -264,19 +265,19 @@ namespace LORMEREL
 
                 value = attributes.GetNamedItem("bmp-reactance")?.Value ?? "";
                 if (value != "")
-                    reactanceField.BmpReactance = Convert.ToDouble(value);
+                    reactanceField.BmpReactance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     reactanceField.BmpReactance = 0;
 
                 value = attributes.GetNamedItem("percent-reactance")?.Value ?? "";
                 if (value != "")
-                    reactanceField.PercentReactance = Convert.ToDouble(value);
+                    reactanceField.PercentReactance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     reactanceField.PercentReactance = 0;
 
                 value = attributes.GetNamedItem("delta-bmp-reactance")?.Value ?? "";
                 if (value != "")
-                    reactanceField.DeltaReactance = Convert.ToDouble(value);
+                    reactanceField.DeltaReactance = Convert.ToDouble(value, CultureInfo.InvariantCulture);
                 else
                     reactanceField.DeltaReactance = 0;
 

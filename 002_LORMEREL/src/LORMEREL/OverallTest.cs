@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -79,13 +80,13 @@ namespace LORMEREL
                 attStr = att.GetNamedItem("requested-test-kV")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.RequestedTestkV = Convert.ToDouble(attStr);
+                    record.RequestedTestkV = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("test-kV")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.TestkV = Convert.ToDouble(attStr);
+                    record.TestkV = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 record.TestCircuit = att.GetNamedItem("test-circuit")?.Value ?? "";
@@ -93,37 +94,37 @@ namespace LORMEREL
                 attStr = att.GetNamedItem("mA")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.MA = Convert.ToDouble(attStr);
+                    record.MA = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("watts")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.Watts = Convert.ToDouble(attStr);
+                    record.Watts = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("measured-cap")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.MeasuredCap = Convert.ToDouble(attStr);
+                    record.MeasuredCap = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("correction-factor")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.CorrectionFactor = Convert.ToDouble(attStr);
+                    record.CorrectionFactor = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("pfm")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.Pfm = Convert.ToDouble(attStr);
+                    record.Pfm = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("pfc")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.Pfc = Convert.ToDouble(attStr);
+                    record.Pfc = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("line-id")?.Value ?? "";
@@ -174,49 +175,49 @@ namespace LORMEREL
                 attStr = att.GetNamedItem("start-frequency")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.StartFreq = Convert.ToDouble(attStr);
+                    record.StartFreq = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("stop-frequency")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.StopFreq = Convert.ToDouble(attStr);
+                    record.StopFreq = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("temperature")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.Temp = Convert.ToDouble(attStr);
+                    record.Temp = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("arrhenius-temp-corrected")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.ArrheniusTemp = Convert.ToDouble(attStr);
+                    record.ArrheniusTemp = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("arrhenius-activation-energy")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.ArrheniusEnergy = Convert.ToDouble(attStr);
+                    record.ArrheniusEnergy = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("arrhenius-measured-PF")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.ArrheniusPF = Convert.ToDouble(attStr);
+                    record.ArrheniusPF = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("arrhenius-corrected-PF")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.ArrheniusCorrectedPF = Convert.ToDouble(attStr);
+                    record.ArrheniusCorrectedPF = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("arrhenius-tcf")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.ArrheniusTCF = Convert.ToDouble(attStr);
+                    record.ArrheniusTCF = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 // If the node is not found, leave the state null.
@@ -257,37 +258,37 @@ namespace LORMEREL
                 attStr = att.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.MMtrL = Convert.ToDouble(attStr);
+                    record.MMtrL = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.WMtrL = Convert.ToDouble(attStr);
+                    record.WMtrL = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.PMtrL = Convert.ToDouble(attStr);
+                    record.PMtrL = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.MMtrR = Convert.ToDouble(attStr);
+                    record.MMtrR = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.WMtrR = Convert.ToDouble(attStr);
+                    record.WMtrR = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 attStr = att.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (attStr != "")
                 {
-                    record.PMtrR = Convert.ToDouble(attStr);
+                    record.PMtrR = Convert.ToDouble(attStr, CultureInfo.InvariantCulture);
                 }
 
                 return record;

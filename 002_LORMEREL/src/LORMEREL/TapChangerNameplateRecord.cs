@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace LORMEREL
@@ -173,7 +174,7 @@ namespace LORMEREL
                     StepsDown = Convert.ToInt32(sVal);
                 sVal = ((XmlAttribute)AttrCollection.GetNamedItem("StepkV"))?.Value ?? "";
                 if (sVal != "")
-                    StepkV = Convert.ToDouble(sVal);
+                    StepkV = Convert.ToDouble(sVal, CultureInfo.InvariantCulture);
                 sVal = ((XmlAttribute)AttrCollection.GetNamedItem("neutral-positions"))?.Value ?? "";
                 if (sVal != "")
                     NeutralPositions = Convert.ToInt32(sVal);

@@ -287,10 +287,10 @@ public class ThreeWindingNameplate
 	{
 		if (AttrCollection != null)
 		{
-			CompanyName = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
-			CompanyDivision = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
-			CompanyLocation = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
-			AssetID = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
+			CompanyName = AttrCollection.GetNamedItem("company-name")?.Value ?? "";
+			CompanyDivision = AttrCollection.GetNamedItem("company-division")?.Value ?? "";
+			CompanyLocation = AttrCollection.GetNamedItem("company-location")?.Value ?? "";
+			AssetID = AttrCollection.GetNamedItem("special-id")?.Value ?? "";
 			SerialNumber = AttrCollection.GetNamedItem("serial-num")?.Value ?? "";
 			NumPhases = AttrCollection.GetNamedItem("phases")?.Value ?? "";
 			Configuration = AttrCollection.GetNamedItem("config")?.Value ?? "";
@@ -344,6 +344,7 @@ public class ThreeWindingNameplate
 		aValue = HeaderElement.GetAttribute("BIL"); if (!string.IsNullOrWhiteSpace(aValue)) { BIL = aValue; }
 		aValue = HeaderElement.GetAttribute("hv-winding"); if (!string.IsNullOrWhiteSpace(aValue)) { HVWinding = aValue; }
 		aValue = HeaderElement.GetAttribute("lv-winding"); if (!string.IsNullOrWhiteSpace(aValue)) { LVWinding = aValue; }
+		aValue = HeaderElement.GetAttribute("tv-winding"); if (!string.IsNullOrWhiteSpace(aValue)) { TVWinding = aValue; }
 		aValue = HeaderElement.GetAttribute("year-mfg"); if (!string.IsNullOrWhiteSpace(aValue)) { YearOfManufacturer = aValue; }
 		aValue = HeaderElement.GetAttribute("tanktype"); if (!string.IsNullOrWhiteSpace(aValue)) { TankType = aValue; }
 		aValue = HeaderElement.GetAttribute("coolant"); if (!string.IsNullOrWhiteSpace(aValue)) { Coolant = aValue; }
@@ -354,8 +355,10 @@ public class ThreeWindingNameplate
 		aValue = HeaderElement.GetAttribute("Va-units"); if (!string.IsNullOrWhiteSpace(aValue)) { MvaKvaUnit = aValue; }
 		aValue = HeaderElement.GetAttribute("kV-0"); if (!string.IsNullOrWhiteSpace(aValue)) { RatedKv0 = aValue; }
 		aValue = HeaderElement.GetAttribute("kV-1"); if (!string.IsNullOrWhiteSpace(aValue)) { RatedKv1 = aValue; }
+		aValue = HeaderElement.GetAttribute("kV-2"); if (!string.IsNullOrWhiteSpace(aValue)) { RatedKv2 = aValue; }
 		aValue = HeaderElement.GetAttribute("HVWindingLine"); if (!string.IsNullOrWhiteSpace(aValue)) { KvEnteredAs0 = aValue; }
 		aValue = HeaderElement.GetAttribute("LVWindingLine"); if (!string.IsNullOrWhiteSpace(aValue)) { KvEnteredAs1 = aValue; }
+		aValue = HeaderElement.GetAttribute("TVWindingLine"); if (!string.IsNullOrWhiteSpace(aValue)) { KvEnteredAs2 = aValue; }
 	}
 #pragma warning restore CS8603 // Possible null reference return.
 	#endregion public properties

@@ -259,10 +259,10 @@ public class TwoWindingNameplate
 	{
 		if (AttrCollection != null)
 		{
-			CompanyName = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
-			CompanyDivision = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
-			CompanyLocation = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
-			AssetID = AttrCollection.GetNamedItem("coolant")?.Value ?? "";
+			CompanyName = AttrCollection.GetNamedItem("company-name")?.Value ?? "";
+			CompanyDivision = AttrCollection.GetNamedItem("company-division")?.Value ?? "";
+			CompanyLocation = AttrCollection.GetNamedItem("company-location")?.Value ?? "";
+			AssetID = AttrCollection.GetNamedItem("special-id")?.Value ?? "";
 			SerialNumber = AttrCollection.GetNamedItem("serial-num")?.Value ?? "";
 			NumPhases = AttrCollection.GetNamedItem("phases")?.Value ?? "";
 			Configuration = AttrCollection.GetNamedItem("config")?.Value ?? "";
@@ -325,7 +325,7 @@ public class TwoWindingNameplate
 		aValue = HeaderElement.GetAttribute("HVWindingLine"); if (!string.IsNullOrWhiteSpace(aValue)) { KvEnteredAs0 = aValue; }
 		aValue = HeaderElement.GetAttribute("LVWindingLine"); if (!string.IsNullOrWhiteSpace(aValue)) { KvEnteredAs1 = aValue; }
         aValue = HeaderElement.GetAttribute("apparatus-type");
-		if (aValue == "") { aValue = HeaderElement.GetAttribute("apparatus"); }
+		if (string.IsNullOrEmpty(aValue)) { aValue = HeaderElement.GetAttribute("apparatus"); }
 		if (!string.IsNullOrWhiteSpace(aValue)) { ApparatusType = aValue; }
 	}
 

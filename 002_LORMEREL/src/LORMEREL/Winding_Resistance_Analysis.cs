@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -244,7 +245,7 @@ namespace LORMEREL
                 //Convert rated voltage to double
                 str = (string)col.GetNamedItem("rated-volts")?.Value ?? "";
                 if (str != "")
-                    RatedVoltage = Convert.ToDouble(str);
+                    RatedVoltage = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 //Format Connection Data
 
@@ -297,18 +298,18 @@ namespace LORMEREL
                 Message = (string)col.GetNamedItem("message-expert-system")?.Value ?? "";
 
                 str = (string)col.GetNamedItem("IEEE-Standard-Data")?.Value ?? "";
-                Standard = Convert.ToBoolean(str);
+                Standard = str != "" && Convert.ToBoolean(str);
 
                 str = (string)col.GetNamedItem("requested-test-amps")?.Value ?? "";
                 if (str != "")
-                    RequestAmps = Convert.ToDouble(str);
+                    RequestAmps = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("include-in-plot")?.Value ?? "";
-                Included = Convert.ToBoolean(str);
+                Included = str != "" && Convert.ToBoolean(str);
 
                 str = (string)col.GetNamedItem("dc-voltage-limit")?.Value ?? "";
                 if (str != "")
-                    DCLimit = Convert.ToDouble(str);
+                    DCLimit = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
 
                 //Sub Node - iwc-data
@@ -337,27 +338,27 @@ namespace LORMEREL
 
                 string str = (string)col.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (str != "")
-                    data.MMtrL = Convert.ToDouble(str);
+                    data.MMtrL = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (str != "")
-                    data.WMtrL = Convert.ToDouble(str);
+                    data.WMtrL = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (str != "")
-                    data.PMtrL = Convert.ToDouble(str);
+                    data.PMtrL = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (str != "")
-                    data.MMtrR = Convert.ToDouble(str);
+                    data.MMtrR = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (str != "")
-                    data.WMtrR = Convert.ToDouble(str);
+                    data.WMtrR = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (str != "")
-                    data.PMtrR = Convert.ToDouble(str);
+                    data.PMtrR = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 return data;
             }
@@ -480,75 +481,75 @@ namespace LORMEREL
 
                 str = (string)col.GetNamedItem("corr-factor1")?.Value ?? "";
                 if (str != "")
-                    CorrFactor1 = Convert.ToDouble(str);
+                    CorrFactor1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("calculated-resistance1")?.Value ?? "";
                 if (str != "")
-                    CalcRes1 = Convert.ToDouble(str);
+                    CalcRes1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("corrected-resistance1")?.Value ?? "";
                 if (str != "")
-                    CorrRes1 = Convert.ToDouble(str);
+                    CorrRes1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("spread-ab")?.Value ?? "";
                 if (str != "")
-                    ABSpread = Convert.ToDouble(str);
+                    ABSpread = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("corr-factor2")?.Value ?? "";
                 if (str != "")
-                    CorrFactor2 = Convert.ToDouble(str);
+                    CorrFactor2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("calculated-resistance2")?.Value ?? "";
                 if (str != "")
-                    CalcRes2 = Convert.ToDouble(str);
+                    CalcRes2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("corrected-resistance2")?.Value ?? "";
                 if (str != "")
-                    CorrRes2 = Convert.ToDouble(str);
+                    CorrRes2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("spread-bc")?.Value ?? "";
                 if (str != "")
-                    BCSpread = Convert.ToDouble(str);
+                    BCSpread = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("corr-factor3")?.Value ?? "";
                 if (str != "")
-                    CorrFactor3 = Convert.ToDouble(str);
+                    CorrFactor3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("calculated-resistance3")?.Value ?? "";
                 if (str != "")
-                    CalcRes3 = Convert.ToDouble(str);
+                    CalcRes3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("corrected-resistance3")?.Value ?? "";
                 if (str != "")
-                    CorrRes3 = Convert.ToDouble(str);
+                    CorrRes3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("spread-ca")?.Value ?? "";
                 if (str != "")
-                    CASpread = Convert.ToDouble(str);
+                    CASpread = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("test-kV1")?.Value ?? "";
                 if (str != "")
-                    TestkV1 = Convert.ToDouble(str);
+                    TestkV1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("test-kV2")?.Value ?? "";
                 if (str != "")
-                    TestkV2 = Convert.ToDouble(str);
+                    TestkV2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("test-kV3")?.Value ?? "";
                 if (str != "")
-                    TestkV3 = Convert.ToDouble(str);
+                    TestkV3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("actual-amps1")?.Value ?? "";
                 if (str != "")
-                    Amps1 = Convert.ToDouble(str);
+                    Amps1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("actual-amps2")?.Value ?? "";
                 if (str != "")
-                    Amps2 = Convert.ToDouble(str);
+                    Amps2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
                 str = (string)col.GetNamedItem("actual-amps3")?.Value ?? "";
                 if (str != "")
-                    Amps3 = Convert.ToDouble(str);
+                    Amps3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
             }
         }
 

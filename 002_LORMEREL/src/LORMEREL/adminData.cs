@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 
@@ -301,17 +302,17 @@ namespace LORMEREL
             string airtempstr = attrCollection.GetNamedItem("air-temp")?.Value ?? "";
 
             if (airtempstr != "")
-                AirTemp = Convert.ToDouble(airtempstr);
+                AirTemp = Convert.ToDouble(airtempstr, CultureInfo.InvariantCulture);
 
             string apptempstr = attrCollection.GetNamedItem("internal-temp")?.Value ?? "";
 
             if (apptempstr != "")
-                ApparatusTemp = Convert.ToDouble(apptempstr);
+                ApparatusTemp = Convert.ToDouble(apptempstr, CultureInfo.InvariantCulture);
 
             string humiditystr = attrCollection.GetNamedItem("humidity")?.Value ?? "";
 
             if (humiditystr != "")
-                Humidity = Convert.ToDouble(humiditystr);
+                Humidity = Convert.ToDouble(humiditystr, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -373,6 +374,7 @@ namespace LORMEREL
                 {
                     AdminTestData tempAdminTestData = new AdminTestData();
 
+                    tempAdminTestData.TestName = testName;
                     tempAdminTestData.TestSetModel = reader.GetAttribute("bottom-sn");
                     tempAdminTestData.TestSetNumber = reader.GetAttribute("top_sn");
                     tempAdminTestData.LineFrequency = reader.GetAttribute("LineFrequency");
@@ -408,19 +410,19 @@ namespace LORMEREL
             {
                 double testConditionsTemp;
 
-                if (Double.TryParse(reader.GetAttribute("air-temp"), out testConditionsTemp))
+                if (Double.TryParse(reader.GetAttribute("air-temp"), CultureInfo.InvariantCulture, out testConditionsTemp))
                 {
                     if (AirTemp > -1000000000)
                         AirTemp = testConditionsTemp;
                 }
 
-                if (Double.TryParse(reader.GetAttribute("internal-temp"), out testConditionsTemp))
+                if (Double.TryParse(reader.GetAttribute("internal-temp"), CultureInfo.InvariantCulture, out testConditionsTemp))
                 {
                     if (AirTemp > -1000000000)
                         ApparatusTemp = testConditionsTemp;
                 }
 
-                if (Double.TryParse(reader.GetAttribute("humidity"), out testConditionsTemp))
+                if (Double.TryParse(reader.GetAttribute("humidity"), CultureInfo.InvariantCulture, out testConditionsTemp))
                 {
                     if (AirTemp > -1000000000)
                         Humidity = testConditionsTemp;

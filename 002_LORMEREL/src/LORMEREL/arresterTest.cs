@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace LORMEREL
@@ -52,23 +53,23 @@ namespace LORMEREL
                 arrTestResStr = c.GetNamedItem("requested-test-kV")?.Value ?? "";
 
                 if (arrTestResStr != "")
-                    arresterTestResult.TestkV = Convert.ToDouble(arrTestResStr);
+                    arresterTestResult.TestkV = Convert.ToDouble(arrTestResStr, CultureInfo.InvariantCulture);
 
                 arrTestResStr = c.GetNamedItem("test-kV")?.Value ?? "";
 
                 if (arrTestResStr != "")
-                    arresterTestResult.Voltage = Convert.ToDouble(arrTestResStr);
+                    arresterTestResult.Voltage = Convert.ToDouble(arrTestResStr, CultureInfo.InvariantCulture);
 
                 arresterTestResult.Circuit = c.GetNamedItem("test-circuit")?.Value ?? "";
                 arrTestResStr = c.GetNamedItem("mA")?.Value ?? "";
 
                 if (arrTestResStr != "")
-                    arresterTestResult.mA = Convert.ToDouble(arrTestResStr);
+                    arresterTestResult.mA = Convert.ToDouble(arrTestResStr, CultureInfo.InvariantCulture);
 
                 arrTestResStr = c.GetNamedItem("watts")?.Value ?? "";
 
                 if (arrTestResStr != "")
-                    arresterTestResult.Watts = Convert.ToDouble(arrTestResStr);
+                    arresterTestResult.Watts = Convert.ToDouble(arrTestResStr, CultureInfo.InvariantCulture);
 
                 arresterTestResult.ID = c.GetNamedItem("arrester-id")?.Value ?? "";
                 arresterTestResult.SerialNum = c.GetNamedItem("sa-serial-num")?.Value ?? "";
@@ -99,27 +100,27 @@ namespace LORMEREL
 
                 string attrValue = c.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (attrValue != "")
-                    iwcData.MMtrL = Convert.ToDouble(attrValue);
+                    iwcData.MMtrL = Convert.ToDouble(attrValue, CultureInfo.InvariantCulture);
 
                 attrValue = c.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (attrValue != "")
-                    iwcData.WMtrL = Convert.ToDouble(attrValue);
+                    iwcData.WMtrL = Convert.ToDouble(attrValue, CultureInfo.InvariantCulture);
 
                 attrValue = c.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (attrValue != "")
-                    iwcData.PMtrL = Convert.ToDouble(attrValue);
+                    iwcData.PMtrL = Convert.ToDouble(attrValue, CultureInfo.InvariantCulture);
 
                 attrValue = c.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (attrValue != "")
-                    iwcData.MMtrR = Convert.ToDouble(attrValue);
+                    iwcData.MMtrR = Convert.ToDouble(attrValue, CultureInfo.InvariantCulture);
 
                 attrValue = c.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (attrValue != "")
-                    iwcData.WMtrR = Convert.ToDouble(attrValue);
+                    iwcData.WMtrR = Convert.ToDouble(attrValue, CultureInfo.InvariantCulture);
 
                 attrValue = c.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (attrValue != "")
-                    iwcData.PMtrR = Convert.ToDouble(attrValue);
+                    iwcData.PMtrR = Convert.ToDouble(attrValue, CultureInfo.InvariantCulture);
 
                 return iwcData;
             }

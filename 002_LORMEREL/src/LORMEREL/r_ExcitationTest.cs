@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -183,7 +184,7 @@ namespace LORMEREL
                     temp = (att.GetNamedItem("test-kV") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.TestKV = System.Convert.ToDouble(temp);
+                        data.TestKV = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     data.Circuit1 = (att.GetNamedItem("test-circuit-1") as System.Xml.XmlAttribute)?.Value ?? "";
                     data.Circuit2 = (att.GetNamedItem("test-circuit-2") as System.Xml.XmlAttribute)?.Value ?? "";
@@ -191,47 +192,47 @@ namespace LORMEREL
                     temp = (att.GetNamedItem("mA-1") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.mA1 = System.Convert.ToDouble(temp);
+                        data.mA1 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("mA-2") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.mA2 = System.Convert.ToDouble(temp);
+                        data.mA2 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("mA-3") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.mA3 = System.Convert.ToDouble(temp);
+                        data.mA3 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("watts-1") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.Loss1 = System.Convert.ToDouble(temp);
+                        data.Loss1 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("watts-2") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.Loss2 = System.Convert.ToDouble(temp);
+                        data.Loss2 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("watts-3") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.Loss3 = System.Convert.ToDouble(temp);
+                        data.Loss3 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("actualkv-1") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.kV1 = System.Convert.ToDouble(temp);
+                        data.kV1 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("actualkv-2") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.kV2 = System.Convert.ToDouble(temp);
+                        data.kV2 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     temp = (att.GetNamedItem("actualkv-3") as System.Xml.XmlAttribute)?.Value ?? "";
                     if (temp != "")
                     {
-                        data.kV3 = System.Convert.ToDouble(temp);
+                        data.kV3 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                     data.LC1 = (att.GetNamedItem("l-or-c-1") as System.Xml.XmlAttribute)?.Value ?? "";
                     data.LC2 = (att.GetNamedItem("l-or-c-2") as System.Xml.XmlAttribute)?.Value ?? "";
@@ -316,32 +317,32 @@ namespace LORMEREL
                 temp = (att.GetNamedItem("m-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrL = System.Convert.ToDouble(temp);
+                    data.MMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("w-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrL = System.Convert.ToDouble(temp);
+                    data.WMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("p-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrL = System.Convert.ToDouble(temp);
+                    data.PMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("m-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrR = System.Convert.ToDouble(temp);
+                    data.MMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("w-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrR = System.Convert.ToDouble(temp);
+                    data.WMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 temp = (att.GetNamedItem("p-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrR = System.Convert.ToDouble(temp);
+                    data.PMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 return data;
             }
@@ -368,7 +369,7 @@ namespace LORMEREL
                     temp = node2.InnerText;
                     if (temp != "")
                     {
-                        data.HighFreq = System.Convert.ToDouble(temp);
+                        data.HighFreq = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                 }
                 System.Xml.XmlNode node3 = node.SelectSingleNode("m_dLowFreqkV");
@@ -377,7 +378,7 @@ namespace LORMEREL
                     temp = node3.InnerText;
                     if (temp != "")
                     {
-                        data.LowFreq = System.Convert.ToDouble(temp);
+                        data.LowFreq = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                 }
                 return data;

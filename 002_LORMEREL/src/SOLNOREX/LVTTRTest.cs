@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using LORMEREL;
 
@@ -78,55 +79,55 @@ namespace SOLNOREX
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("requested-test-kV")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.RequestedkV = Convert.ToDouble(val);
+                        ltr.RequestedkV = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("hv-volt")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.HvVolt = Convert.ToDouble(val);
+                        ltr.HvVolt = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("lv-volt")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.LvVolt = Convert.ToDouble(val);
+                        ltr.LvVolt = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("benchmark-ratio")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.BenchRatio = Convert.ToDouble(val);
+                        ltr.BenchRatio = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("min-limit")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.MinLimit = Convert.ToDouble(val);
+                        ltr.MinLimit = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("max-limit")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.MaxLimit = Convert.ToDouble(val);
+                        ltr.MaxLimit = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("benchmark-ratio-triple-phase")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.BenchRatioTriple = Convert.ToDouble(val);
+                        ltr.BenchRatioTriple = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("min-limit-triple-phase")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.MinLimitTriple = Convert.ToDouble(val);
+                        ltr.MinLimitTriple = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("max-limit-triple-phase")) != null ? ((XmlAttribute)xAttribute).Value : "");
                     if (val != "")
                     {
-                        ltr.MaxLimitTriple = Convert.ToDouble(val);
+                        ltr.MaxLimitTriple = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
                     val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("detc-id")) != null ? ((XmlAttribute)xAttribute).Value : "");
@@ -175,37 +176,37 @@ namespace SOLNOREX
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrL")) != null ? ((XmlAttribute)xAttribute).Value : "");
                 if (val != "")
                 {
-                    iwc.MMtrL = Convert.ToDouble(val);
+                    iwc.MMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrL")) != null ? ((XmlAttribute)xAttribute).Value : "");
                 if (val != "")
                 {
-                    iwc.WMtrL = Convert.ToDouble(val);
+                    iwc.WMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrL")) != null ? ((XmlAttribute)xAttribute).Value : "");
                 if (val != "")
                 {
-                    iwc.PMtrL = Convert.ToDouble(val);
+                    iwc.PMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrR")) != null ? ((XmlAttribute)xAttribute).Value : "");
                 if (val != "")
                 {
-                    iwc.MMtrR = Convert.ToDouble(val);
+                    iwc.MMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                  }
 
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrR")) != null ? ((XmlAttribute)xAttribute).Value : "");
                 if (val != "")
                 {
-                    iwc.WMtrR = Convert.ToDouble(val);
+                    iwc.WMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrR")) != null ? ((XmlAttribute)xAttribute).Value : "");
                 if (val != "")
                 {
-                    iwc.PMtrR = Convert.ToDouble(val);
+                    iwc.PMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
             }
             return iwc;

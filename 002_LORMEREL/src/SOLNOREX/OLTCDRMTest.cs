@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using LORMEREL;
 
@@ -173,7 +174,7 @@ namespace SOLNOREX
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("dc-voltage-limit")) != null ? ((XmlAttribute)xAttribute).Value : "");
                 if (val != "")
                 {
-                    oltcres.DCLimit = Convert.ToDouble(val);
+                    oltcres.DCLimit = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("sampling-rate")) != null ? ((XmlAttribute)xAttribute).Value : "");
@@ -205,7 +206,7 @@ namespace SOLNOREX
                     val = testamps.InnerText;
                     if (val != "")
                     {
-                        oltcres.RequestedAmps = Convert.ToDouble(val);
+                        oltcres.RequestedAmps = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -237,7 +238,7 @@ namespace SOLNOREX
                     val = sampletime.InnerText;
                     if (val != "")
                     {
-                        oltcres.SampleTime = Convert.ToDouble(val);
+                        oltcres.SampleTime = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -285,14 +286,14 @@ namespace SOLNOREX
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("test-kV1"))?.Value ?? "");
                 if (val != "")
                 {
-                    pr.TestkV = Convert.ToDouble(val);
+                    pr.TestkV = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read actual amp
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("actual-amps1"))?.Value ?? "");
                 if (val != "")
                 {
-                    pr.ActualAmps = Convert.ToDouble(val);
+                    pr.ActualAmps = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 return pr;
@@ -345,42 +346,42 @@ namespace SOLNOREX
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrL"))?.Value ?? "");
                 if (val != "")
                 {
-                    iwc.MMtrL = Convert.ToDouble(val);
+                    iwc.MMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read wmtrL
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrL"))?.Value ?? "");
                 if (val != "")
                 {
-                    iwc.WMtrL = Convert.ToDouble(val);
+                    iwc.WMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read pmtrL
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrL"))?.Value ?? "");
                 if (val != "")
                 {
-                    iwc.PMtrL = Convert.ToDouble(val);
+                    iwc.PMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read mmtrR
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrR"))?.Value ?? "");
                 if (val != "")
                 {
-                    iwc.MMtrR = Convert.ToDouble(val);
+                    iwc.MMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read wmtrR
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrR"))?.Value ?? "");
                 if (val != "")
                 {
-                    iwc.WMtrR = Convert.ToDouble(val);
+                    iwc.WMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read pmtrR
                 val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrR"))?.Value ?? "");
                 if (val != "")
                 {
-                    iwc.PMtrR = Convert.ToDouble(val);
+                    iwc.PMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 return iwc;
