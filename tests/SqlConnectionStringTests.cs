@@ -26,6 +26,11 @@ namespace Tests
             Assert.Equal("Data Source=srv;Initial Catalog=Tests;User ID=sa;Password=pw;Connect Timeout=30", conn.Short);
             Assert.Equal("Tests", conn.GetDatabaseName());
             Assert.Equal("Data Source=srv;User ID=sa;Password=pw;MultipleActiveResultSets=True;Connect Timeout=30", conn.GetServerConnection());
+
+            var alias = new SqlConnectionString("server=srv;uid=sa;pwd=pw");
+
+            Assert.DoesNotContain("integrated security", alias.Full);
+            Assert.Equal("Data Source=srv;User ID=sa;Password=pw", alias.Short);
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace CmnDatabaseExt
                         }));
                 }
                 if (encoding == null)
-                    encoding = Encoding.ASCII;
+                    encoding = new UTF8Encoding(false);
                 using (StreamWriter s = new StreamWriter(stream, encoding))
                 {
                     s.Write(StringEx.Format(@"<?xml version=""1.0""?>
@@ -176,7 +176,7 @@ namespace CmnDatabaseExt
             SqlParameter? pSchemaName = DbExtensions.MakeSqlParameter("@schemaName", schemaName);
             string sqlCommand = @"
 SELECT COLUMN_NAME AS [Name], TABLE_SCHEMA AS [Schema], ORDINAL_POSITION AS [OrdinalPosition], DATA_TYPE AS [SqlType],
-       CAST(1 AS BIT) AS [IsNullable], COLLATION_NAME AS [CollationName]
+       CAST(CASE IS_NULLABLE WHEN 'YES' THEN 1 ELSE 0 END AS BIT) AS [IsNullable], COLLATION_NAME AS [CollationName]
 FROM INFORMATION_SCHEMA.COLUMNS
 WHERE TABLE_NAME = @tableName AND TABLE_SCHEMA = @schemaName;
 ";

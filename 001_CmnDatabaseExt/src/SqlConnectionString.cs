@@ -161,7 +161,8 @@ namespace CmnDatabaseExt
             {
 
                 if (nameOrConnectionString.StartsWith("name=",StringComparison.Ordinal))
-                    nameOrConnectionString = ConfigurationManager.ConnectionStrings[nameOrConnectionString.Substring(5)].ConnectionString;
+                    nameOrConnectionString = (ConfigurationManager.ConnectionStrings[nameOrConnectionString.Substring(5)]
+                        ?? throw CmnGeneral.DebugHelp.NEW_EXCEPTION("The connection string {0} is not defined!", nameOrConnectionString.Substring(5))).ConnectionString;
                 if (nameOrConnectionString.IndexOfAny(new char[] { ';', '=' }) >= 0)
                 {
                     nameOrConnectionString = nameOrConnectionString.TrimEnd();
@@ -183,12 +184,12 @@ namespace CmnDatabaseExt
                     var res = from c in stringArray select getKeyPairs(c);
                     var dict = new Dictionary<string, string?>();
                     foreach (var item in res)
-                        dict.Add(item.Key, item.Value);
+                        dict[item.Key] = item.Value;
                     if (!dict.ContainsKey("data source") && !dict.ContainsKey("server"))
                         nameOrConnectionString = "data source=" + nameOrConnectionString;
                     if (!dict.ContainsKey("integrated security"))
                     {
-                        if (!(from s in dict where s.Key.Contains("user") select s).Any())
+                        if (!(from s in dict where s.Key.Contains("user") || s.Key == "uid" select s).Any())
                             nameOrConnectionString = nameOrConnectionString + ";integrated security=True";
                     }
                     if (!dict.ContainsKey("multipleactiveresultsets"))
