@@ -735,18 +735,18 @@ namespace LORMEREL
             output += Arrester.GetDataAsString();
             for (int i = 0; i < this.ExcitationTests.Count; i++)
             {
-                output += "Hot Collar " + i.ToString() + ";\n";
+                output += "Excitation " + i.ToString() + ";\n";
                 output += this.ExcitationTests[i].GetDataAsString();
             }
             for (int i = 0; i < this.DobleTTRTests.Count; i++)
             {
-                output += "Hot Collar " + i.ToString() + ";\n";
+                output += "Ratio " + i.ToString() + ";\n";
                 output += this.DobleTTRTests[i].GetDataAsString();
             }
             output += WindingResistance.GetDataAsString();
             for (int i = 0; i < this.DemagnetizationTests.Count; i++)
             {
-                output += "Hot Collar " + i.ToString() + ";\n";
+                output += "Demagnetization " + i.ToString() + ";\n";
                 output += this.DemagnetizationTests[i].GetDataAsString();
             }
 

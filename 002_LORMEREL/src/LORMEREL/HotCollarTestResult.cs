@@ -126,6 +126,7 @@ namespace LORMEREL
             data += "Serial Number, " + this.SerialNum + ";\n";
             data += "Description, " + this.Description + ";\n";
             data += "Skirt, " + this.Skirt + ";\n";
+            data += "Designation, " + this.Designation + ";\n";
             foreach(var iwc in this.HCIWCList)
             {
                 data += iwc.GetDataAsString();

@@ -412,19 +412,19 @@ namespace LORMEREL
 
                 if (Double.TryParse(reader.GetAttribute("air-temp"), CultureInfo.InvariantCulture, out testConditionsTemp))
                 {
-                    if (AirTemp > -1000000000)
+                    if (testConditionsTemp > -1000000000)
                         AirTemp = testConditionsTemp;
                 }
 
                 if (Double.TryParse(reader.GetAttribute("internal-temp"), CultureInfo.InvariantCulture, out testConditionsTemp))
                 {
-                    if (AirTemp > -1000000000)
+                    if (testConditionsTemp > -1000000000)
                         ApparatusTemp = testConditionsTemp;
                 }
 
                 if (Double.TryParse(reader.GetAttribute("humidity"), CultureInfo.InvariantCulture, out testConditionsTemp))
                 {
-                    if (AirTemp > -1000000000)
+                    if (testConditionsTemp > -1000000000)
                         Humidity = testConditionsTemp;
                 }
             }
@@ -441,7 +441,6 @@ namespace LORMEREL
             returnString += "Verified, " + this.Verified + ";\n";
             returnString += "Verification Date, " + this.VerificationDate.ToString() + ";\n";
             returnString += "Work Order, " + this.WorkOrder + ";\n";
-            returnString += "Tester, " + this.Tester + ";\n";
             returnString += "Travel Time, " + this.TravelTime + ";\n";
             returnString += "Duration, " + this.Duration + ";\n";
             returnString += "Crew Size, " + this.CrewSize.ToString() + ";\n";
