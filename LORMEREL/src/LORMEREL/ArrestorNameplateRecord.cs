@@ -107,18 +107,18 @@ namespace LORMEREL
         {
             if (AttrCollection != null)
             {
-                ID = ((XmlAttribute)AttrCollection.GetNamedItem("id"))?.Value ?? "";
-                SerialNum = ((XmlAttribute)AttrCollection.GetNamedItem("sa-serial-num"))?.Value ?? "";
-                Manufacturer = ((XmlAttribute)AttrCollection.GetNamedItem("mfr"))?.Value ?? "";
-                OverallCatalog = ((XmlAttribute)AttrCollection.GetNamedItem("overall-catalog"))?.Value ?? "";
-                UnitCatalog = ((XmlAttribute)AttrCollection.GetNamedItem("unit-catalog"))?.Value ?? "";
-                Type = ((XmlAttribute)AttrCollection.GetNamedItem("type"))?.Value ?? "";
-                MiscData = ((XmlAttribute)AttrCollection.GetNamedItem("misc-data"))?.Value ?? "";
-                RatedKV = ((XmlAttribute)AttrCollection.GetNamedItem("rated-kV"))?.Value ?? "";
-                TestKV = ((XmlAttribute)AttrCollection.GetNamedItem("test-kV"))?.Value ?? "";
-                StackOrder = ((XmlAttribute)AttrCollection.GetNamedItem("stack-order"))?.Value ?? "";
-                Status = ((XmlAttribute)AttrCollection.GetNamedItem("status"))?.Value ?? "";
-                ReplacementDate = ((XmlAttribute)AttrCollection.GetNamedItem("replacement-date-utc"))?.Value ?? "";
+                ID = AttrCollection.GetNamedItem("id")?.Value ?? "";
+                SerialNum = AttrCollection.GetNamedItem("sa-serial-num")?.Value ?? "";
+                Manufacturer = AttrCollection.GetNamedItem("mfr")?.Value ?? "";
+                OverallCatalog = AttrCollection.GetNamedItem("overall-catalog")?.Value ?? "";
+                UnitCatalog = AttrCollection.GetNamedItem("unit-catalog")?.Value ?? "";
+                Type = AttrCollection.GetNamedItem("type")?.Value ?? "";
+                MiscData = AttrCollection.GetNamedItem("misc-data")?.Value ?? "";
+                RatedKV = AttrCollection.GetNamedItem("rated-kV")?.Value ?? "";
+                TestKV = AttrCollection.GetNamedItem("test-kV")?.Value ?? "";
+                StackOrder = AttrCollection.GetNamedItem("stack-order")?.Value ?? "";
+                Status = AttrCollection.GetNamedItem("status")?.Value ?? "";
+                ReplacementDate = AttrCollection.GetNamedItem("replacement-date-utc")?.Value ?? "";
             }
         }
     }

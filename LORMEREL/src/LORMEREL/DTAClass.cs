@@ -194,8 +194,8 @@ namespace LORMEREL
                
 
 
-                specialID = (attributes.GetNamedItem("special-id") as XmlAttribute)?.Value ?? "";
-                nameplateSerialNum = (attributes.GetNamedItem("serial-num") as XmlAttribute)?.Value ?? "";
+                specialID = attributes.GetNamedItem("special-id")?.Value ?? "";
+                nameplateSerialNum = attributes.GetNamedItem("serial-num")?.Value ?? "";
                 
 
             }
@@ -300,7 +300,7 @@ namespace LORMEREL
         /// <param name="docNode">The document node</param>
         public void GetDryTypeWinding(XmlNode docNode)
         {
-            string configName = (docNode.SelectSingleNode("drytype-transformer-nameplate").Attributes.GetNamedItem("config") as XmlAttribute)?.Value ?? "";
+            string configName = docNode.SelectSingleNode("drytype-transformer-nameplate").Attributes.GetNamedItem("config")?.Value ?? "";
 
             if (CountChars(configName, '_') > 1)
             {

@@ -106,7 +106,7 @@ namespace LORMEREL
 
         public void ParseSessionValue(XmlNode node)
         {
-            string dt = ((XmlAttribute)node.Attributes.GetNamedItem("session-created-date-utc"))?.Value ?? "";
+            string dt = node.Attributes.GetNamedItem("session-created-date-utc")?.Value ?? "";
             if (dt != "")
             {
                 Date = Convert.ToDateTime(dt);
@@ -130,7 +130,7 @@ namespace LORMEREL
 
         public void ParseTwoWindingSession(XmlNode node, TwoWindingNameplate nameplate)
         {
-            string dateTimeString = ((XmlAttribute)node.Attributes.GetNamedItem("session-created-date-utc"))?.Value ?? "";
+            string dateTimeString = node.Attributes.GetNamedItem("session-created-date-utc")?.Value ?? "";
             if (dateTimeString != "")
             {
                 this.Date = Convert.ToDateTime(dateTimeString);
@@ -356,7 +356,7 @@ namespace LORMEREL
 
         public void ParseThreeWindingSession(XmlNode node, ThreeWindingNameplate nameplate)
         {
-            string dateTimeString = ((XmlAttribute)node.Attributes.GetNamedItem("session-created-date-utc"))?.Value ?? "";
+            string dateTimeString = node.Attributes.GetNamedItem("session-created-date-utc")?.Value ?? "";
             if (dateTimeString != "")
             {
                 this.Date = Convert.ToDateTime(dateTimeString);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml;
 
 namespace LORMEREL
 {
@@ -133,12 +134,12 @@ namespace LORMEREL
         /// Get data applied to class
         /// </summary>
         /// <param name="node"></param>
-        public void ParseFromNode(System.Xml.XmlNode node)
+        public void ParseFromNode(XmlNode node)
         {
             if (node != null)
             {
-                System.Xml.XmlNodeList nodes = node.SelectNodes("exciting-current-test");
-                foreach (System.Xml.XmlNode data in nodes)
+                XmlNodeList nodes = node.SelectNodes("exciting-current-test");
+                foreach (XmlNode data in nodes)
                 {
                     ExcitationResult results = ParseExcitationData(data);
                     ExcitationResults.Add(results);
@@ -151,108 +152,108 @@ namespace LORMEREL
         /// </summary>
         /// <param name="node"></param>
         /// <returns></returns>
-        public ExcitationResult ParseExcitationData(System.Xml.XmlNode node)
+        public ExcitationResult ParseExcitationData(XmlNode node)
         {
             if (node != null)
             {
 
                 ExcitationResult data = new ExcitationResult();
-                System.Xml.XmlAttributeCollection att;
+                XmlAttributeCollection att;
                 string temp;
 
 
                 att = node.Attributes;
-                data.Detc = (att.GetNamedItem("detc") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.Ltc = (att.GetNamedItem("ltc") as System.Xml.XmlAttribute)?.Value ?? "";
-                temp = (att.GetNamedItem("include-in-plot") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.Included = temp != "" && System.Convert.ToBoolean(temp);
-                data.DetcLabel = (att.GetNamedItem("detc-id") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.LtcLabel = (att.GetNamedItem("ltc-id") as System.Xml.XmlAttribute)?.Value ?? "";
+                data.Detc = att.GetNamedItem("detc")?.Value ?? "";
+                data.Ltc = att.GetNamedItem("ltc")?.Value ?? "";
+                temp = att.GetNamedItem("include-in-plot")?.Value ?? "";
+                data.Included = temp != "" && Convert.ToBoolean(temp);
+                data.DetcLabel = att.GetNamedItem("detc-id")?.Value ?? "";
+                data.LtcLabel = att.GetNamedItem("ltc-id")?.Value ?? "";
 
-                System.Xml.XmlNode node2 = node.SelectSingleNode("exciting-current-fields");
+                XmlNode node2 = node.SelectSingleNode("exciting-current-fields");
                 if (node2 != null)
                 {
                     att = node2.Attributes;
-                    temp = (att.GetNamedItem("date-tested-utc") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("date-tested-utc")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.Date = System.Convert.ToDateTime(temp);
+                        data.Date = Convert.ToDateTime(temp);
                     }
-                    data.Rating = (att.GetNamedItem("rating-expert-system") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.RatedBy = (att.GetNamedItem("rating-tester") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.Message = (att.GetNamedItem("message-expert-system") as System.Xml.XmlAttribute)?.Value ?? "";
-                    temp = (att.GetNamedItem("test-kV") as System.Xml.XmlAttribute)?.Value ?? "";
+                    data.Rating = att.GetNamedItem("rating-expert-system")?.Value ?? "";
+                    data.RatedBy = att.GetNamedItem("rating-tester")?.Value ?? "";
+                    data.Message = att.GetNamedItem("message-expert-system")?.Value ?? "";
+                    temp = att.GetNamedItem("test-kV")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.TestKV = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.TestKV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    data.Circuit1 = (att.GetNamedItem("test-circuit-1") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.Circuit2 = (att.GetNamedItem("test-circuit-2") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.Circuit3 = (att.GetNamedItem("test-circuit-3") as System.Xml.XmlAttribute)?.Value ?? "";
-                    temp = (att.GetNamedItem("mA-1") as System.Xml.XmlAttribute)?.Value ?? "";
+                    data.Circuit1 = att.GetNamedItem("test-circuit-1")?.Value ?? "";
+                    data.Circuit2 = att.GetNamedItem("test-circuit-2")?.Value ?? "";
+                    data.Circuit3 = att.GetNamedItem("test-circuit-3")?.Value ?? "";
+                    temp = att.GetNamedItem("mA-1")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.mA1 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.mA1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("mA-2") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("mA-2")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.mA2 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.mA2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("mA-3") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("mA-3")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.mA3 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.mA3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("watts-1") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("watts-1")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.Loss1 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.Loss1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("watts-2") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("watts-2")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.Loss2 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.Loss2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("watts-3") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("watts-3")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.Loss3 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.Loss3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("actualkv-1") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("actualkv-1")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.kV1 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.kV1 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("actualkv-2") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("actualkv-2")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.kV2 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.kV2 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    temp = (att.GetNamedItem("actualkv-3") as System.Xml.XmlAttribute)?.Value ?? "";
+                    temp = att.GetNamedItem("actualkv-3")?.Value ?? "";
                     if (temp != "")
                     {
-                        data.kV3 = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.kV3 = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
-                    data.LC1 = (att.GetNamedItem("l-or-c-1") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.LC2 = (att.GetNamedItem("l-or-c-2") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.LC3 = (att.GetNamedItem("l-or-c-3") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.FreqPCT1 = (att.GetNamedItem("FrequencyPCT1") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.FreqPCT2 = (att.GetNamedItem("FrequencyPCT2") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.FreqPCT3 = (att.GetNamedItem("FrequencyPCT3") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.WindingID = (att.GetNamedItem("winding-id") as System.Xml.XmlAttribute)?.Value ?? "";
-                    data.WindingTap = (att.GetNamedItem("winding-tap") as System.Xml.XmlAttribute)?.Value ?? "";
+                    data.LC1 = att.GetNamedItem("l-or-c-1")?.Value ?? "";
+                    data.LC2 = att.GetNamedItem("l-or-c-2")?.Value ?? "";
+                    data.LC3 = att.GetNamedItem("l-or-c-3")?.Value ?? "";
+                    data.FreqPCT1 = att.GetNamedItem("FrequencyPCT1")?.Value ?? "";
+                    data.FreqPCT2 = att.GetNamedItem("FrequencyPCT2")?.Value ?? "";
+                    data.FreqPCT3 = att.GetNamedItem("FrequencyPCT3")?.Value ?? "";
+                    data.WindingID = att.GetNamedItem("winding-id")?.Value ?? "";
+                    data.WindingTap = att.GetNamedItem("winding-tap")?.Value ?? "";
                 }
 
-                System.Xml.XmlNodeList ts = node.SelectNodes("iwc-data");
-                foreach (System.Xml.XmlNode t in ts)
+                XmlNodeList ts = node.SelectNodes("iwc-data");
+                foreach (XmlNode t in ts)
                 {
                     HCIWCData results = ParseIwcData(t);
                     data.HCIWCList.Add(results);
                 }
 
-                System.Xml.XmlNodeList us = node.SelectNodes("linefreq-test-voltages");
-                foreach (System.Xml.XmlNode u in us)
+                XmlNodeList us = node.SelectNodes("linefreq-test-voltages");
+                foreach (XmlNode u in us)
                 {
                     LineFreq results = ParseLineFreqData(u);
                     data.LineFreqs.Add(results);
@@ -267,18 +268,18 @@ namespace LORMEREL
         /// Get connection data from xml node
         /// </summary>
         /// <param name="node"></param>
-        public void ParseConnectionData(System.Xml.XmlNode node)
+        public void ParseConnectionData(XmlNode node)
         {
             if (node != null)
             {
-                System.Xml.XmlAttributeCollection att;
+                XmlAttributeCollection att;
                 att = node.Attributes;
-                Conn1 = (att.GetNamedItem("conn-1") as System.Xml.XmlAttribute)?.Value ?? "";
-                Conn2 = (att.GetNamedItem("conn-2") as System.Xml.XmlAttribute)?.Value ?? "";
-                Conn3 = (att.GetNamedItem("conn-3") as System.Xml.XmlAttribute)?.Value ?? "";
-                Conn4 = (att.GetNamedItem("conn-4") as System.Xml.XmlAttribute)?.Value ?? "";
-                Conn5 = (att.GetNamedItem("conn-5") as System.Xml.XmlAttribute)?.Value ?? "";
-                Conn6 = (att.GetNamedItem("conn-6") as System.Xml.XmlAttribute)?.Value ?? "";
+                Conn1 = att.GetNamedItem("conn-1")?.Value ?? "";
+                Conn2 = att.GetNamedItem("conn-2")?.Value ?? "";
+                Conn3 = att.GetNamedItem("conn-3")?.Value ?? "";
+                Conn4 = att.GetNamedItem("conn-4")?.Value ?? "";
+                Conn5 = att.GetNamedItem("conn-5")?.Value ?? "";
+                Conn6 = att.GetNamedItem("conn-6")?.Value ?? "";
                 if (Conn1 != "" && Conn2 != "")
                 {
                     string temp = Conn1 + " - " + Conn2;
@@ -305,44 +306,44 @@ namespace LORMEREL
         /// </summary>
         /// <param name="node"></param>
         /// <returns></returns>
-        public HCIWCData ParseIwcData(System.Xml.XmlNode node)
+        public HCIWCData ParseIwcData(XmlNode node)
         {
             if (node != null)
             {
                 HCIWCData data = new HCIWCData();
-                System.Xml.XmlAttributeCollection att;
+                XmlAttributeCollection att;
                 string temp;
 
                 att = node.Attributes;
-                temp = (att.GetNamedItem("m-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.MMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("w-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.WMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("p-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.PMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("m-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.MMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("w-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.WMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("p-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.PMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 return data;
             }
@@ -354,31 +355,31 @@ namespace LORMEREL
         /// </summary>
         /// <param name="node"></param>
         /// <returns></returns>
-        public LineFreq ParseLineFreqData(System.Xml.XmlNode node)
+        public LineFreq ParseLineFreqData(XmlNode node)
         {
             if (node != null)
             {
                 LineFreq data = new LineFreq();
-                System.Xml.XmlAttributeCollection att;
+                XmlAttributeCollection att;
                 att = node.Attributes;
 
                 string temp;
-                System.Xml.XmlNode node2 = node.SelectSingleNode("m_dHighFreqkV");
+                XmlNode node2 = node.SelectSingleNode("m_dHighFreqkV");
                 if (node2 != null)
                 {
                     temp = node2.InnerText;
                     if (temp != "")
                     {
-                        data.HighFreq = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.HighFreq = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                 }
-                System.Xml.XmlNode node3 = node.SelectSingleNode("m_dLowFreqkV");
+                XmlNode node3 = node.SelectSingleNode("m_dLowFreqkV");
                 if (node3 != null)
                 {
                     temp = node3.InnerText;
                     if (temp != "")
                     {
-                        data.LowFreq = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                        data.LowFreq = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                     }
                 }
                 return data;

@@ -35,12 +35,12 @@ namespace LORMEREL
         /// Get data applied to class
         /// </summary>
         /// <param name="node"></param>
-        public void ParseFromNode(System.Xml.XmlNode node)
+        public void ParseFromNode(XmlNode node)
         {
             if (node != null)
             {
-                System.Xml.XmlNodeList nodes = node.SelectNodes("hot-collar-test");
-                foreach (System.Xml.XmlNode data in nodes)
+                XmlNodeList nodes = node.SelectNodes("hot-collar-test");
+                foreach (XmlNode data in nodes)
                 {
                     HotCollarTestResult results = ParseHotCollarData(data);
                     HotCollarTestResults.Add(results);
@@ -53,60 +53,60 @@ namespace LORMEREL
         /// </summary>
         /// <param name="node">dtaBASE plus xml hot collar node</param>
         /// <returns></returns>
-        public HotCollarTestResult ParseHotCollarData(System.Xml.XmlNode node)
+        public HotCollarTestResult ParseHotCollarData(XmlNode node)
         {
             if (node != null)
             {
 
                 HotCollarTestResult data = new HotCollarTestResult();
-                System.Xml.XmlAttributeCollection att;
+                XmlAttributeCollection att;
                 string temp;
 
 
                 att = node.Attributes;
-                temp = (att.GetNamedItem("date-tested-utc") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("date-tested-utc")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.Date = System.Convert.ToDateTime(temp);
+                    data.Date = Convert.ToDateTime(temp);
                 }
-                data.Rating = (att.GetNamedItem("rating-expert-system") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.RatedBy = (att.GetNamedItem("rating-tester") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.Message = (att.GetNamedItem("message-expert-system") as System.Xml.XmlAttribute)?.Value ?? "";
-                temp = (att.GetNamedItem("requested-test-kV") as System.Xml.XmlAttribute)?.Value ?? "";
+                data.Rating = att.GetNamedItem("rating-expert-system")?.Value ?? "";
+                data.RatedBy = att.GetNamedItem("rating-tester")?.Value ?? "";
+                data.Message = att.GetNamedItem("message-expert-system")?.Value ?? "";
+                temp = att.GetNamedItem("requested-test-kV")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.RequestedkV = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.RequestedkV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("test-kV") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("test-kV")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.TestkV = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.TestkV = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                data.TestCircuit = (att.GetNamedItem("test-circuit") as System.Xml.XmlAttribute)?.Value ?? "";
-                temp = (att.GetNamedItem("mA") as System.Xml.XmlAttribute)?.Value ?? "";
+                data.TestCircuit = att.GetNamedItem("test-circuit")?.Value ?? "";
+                temp = att.GetNamedItem("mA")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.mA = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.mA = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("watts") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("watts")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.Watts = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.Watts = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                data.Id = (att.GetNamedItem("bushing-id") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.SerialNum = (att.GetNamedItem("bushing-serial-num") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.Description = (att.GetNamedItem("circuit-description") as System.Xml.XmlAttribute)?.Value ?? "";
-                data.Skirt = (att.GetNamedItem("skirt-num") as System.Xml.XmlAttribute)?.Value ?? "";
+                data.Id = att.GetNamedItem("bushing-id")?.Value ?? "";
+                data.SerialNum = att.GetNamedItem("bushing-serial-num")?.Value ?? "";
+                data.Description = att.GetNamedItem("circuit-description")?.Value ?? "";
+                data.Skirt = att.GetNamedItem("skirt-num")?.Value ?? "";
 
-                System.Xml.XmlNodeList ts = node.SelectNodes("iwc-data");
-                foreach (System.Xml.XmlNode t in ts)
+                XmlNodeList ts = node.SelectNodes("iwc-data");
+                foreach (XmlNode t in ts)
                 {
                     HCIWCData results = ParseIwcData(t);
                     data.HCIWCList.Add(results);
                 }
 
-                System.Xml.XmlNodeList us = node.SelectNodes("hc-iwc-data");
-                foreach (System.Xml.XmlNode u in us)
+                XmlNodeList us = node.SelectNodes("hc-iwc-data");
+                foreach (XmlNode u in us)
                 {
                     HCIWCData results = ParseIwcData(u);
                     data.HCIWCList.Add(results);
@@ -122,44 +122,44 @@ namespace LORMEREL
         /// </summary>
         /// <param name="node"></param>
         /// <returns></returns>
-        public HCIWCData ParseIwcData(System.Xml.XmlNode node)
+        public HCIWCData ParseIwcData(XmlNode node)
         {
             if (node != null)
             {
                 HCIWCData data = new HCIWCData();
-                System.Xml.XmlAttributeCollection att;
+                XmlAttributeCollection att;
                 string temp;
 
                 att = node.Attributes;
-                temp = (att.GetNamedItem("m-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.MMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("w-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.WMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("p-mtrL") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrL = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.PMtrL = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("m-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.MMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.MMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("w-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.WMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.WMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
-                temp = (att.GetNamedItem("p-mtrR") as System.Xml.XmlAttribute)?.Value ?? "";
+                temp = att.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (temp != "")
                 {
-                    data.PMtrR = System.Convert.ToDouble(temp, CultureInfo.InvariantCulture);
+                    data.PMtrR = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
                 }
                 return data;
             }

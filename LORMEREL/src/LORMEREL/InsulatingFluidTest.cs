@@ -117,21 +117,21 @@ namespace LORMEREL
                     if (nodeH2O != null)
                     {
                         XmlAttributeCollection attrColl = nodeH2O.Attributes;
-                        this.H2ODescr = ((XmlAttribute)attrColl.GetNamedItem("description"))?.Value ?? "";
-                        String value = ((XmlAttribute)attrColl.GetNamedItem("h2o-ppm"))?.Value ?? "";
+                        this.H2ODescr = attrColl.GetNamedItem("description")?.Value ?? "";
+                        String value = attrColl.GetNamedItem("h2o-ppm")?.Value ?? "";
                         if (value != "") { this.H2OPPM = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                        value = ((XmlAttribute)attrColl.GetNamedItem("top-oil-temp"))?.Value ?? "";
+                        value = attrColl.GetNamedItem("top-oil-temp")?.Value ?? "";
                         if (value != "") { this.H2OOilTemp = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                        value = ((XmlAttribute)attrColl.GetNamedItem("rel-saturation"))?.Value ?? "";
+                        value = attrColl.GetNamedItem("rel-saturation")?.Value ?? "";
                         if (value != "") { this.H2OSaturation = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
                     }
                     XmlNode nodeGas = node.SelectSingleNode("gas-space");
                     if( nodeGas != null)
                     {
                         XmlAttributeCollection attrColl = nodeGas.Attributes;
-                        String value = ((XmlAttribute)attrColl.GetNamedItem("gas-cg"))?.Value ?? "";
+                        String value = attrColl.GetNamedItem("gas-cg")?.Value ?? "";
                         if (value != "") { this.GasCG = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                        value = ((XmlAttribute)attrColl.GetNamedItem("gas-o2"))?.Value ?? "";
+                        value = attrColl.GetNamedItem("gas-o2")?.Value ?? "";
                         if (value != "") { this.GasO2 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
                     }
                 }
@@ -143,33 +143,33 @@ namespace LORMEREL
             {
                 InsulatingFluidResult result = new InsulatingFluidResult();
                 XmlAttributeCollection attrColl = node.Attributes;
-                String value = ((XmlAttribute)attrColl.GetNamedItem("date-tested-utc"))?.Value ?? "";
+                String value = attrColl.GetNamedItem("date-tested-utc")?.Value ?? "";
                 if (value != "") { result.Date = Convert.ToDateTime(value); }
-                result.Rating = ((XmlAttribute)attrColl.GetNamedItem("rating-expert-system"))?.Value ?? "";
-                result.RatedBy = ((XmlAttribute)attrColl.GetNamedItem("rating-tester"))?.Value ?? "";
-                value = ((XmlAttribute)attrColl.GetNamedItem("requested-test-kV"))?.Value ?? "";
+                result.Rating = attrColl.GetNamedItem("rating-expert-system")?.Value ?? "";
+                result.RatedBy = attrColl.GetNamedItem("rating-tester")?.Value ?? "";
+                value = attrColl.GetNamedItem("requested-test-kV")?.Value ?? "";
                 if (value != "") { result.RequestedkV = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("use-arrhenius-tcf"))?.Value ?? "";
+                value = attrColl.GetNamedItem("use-arrhenius-tcf")?.Value ?? "";
                 if (value != "") { result.UseArrhenius = Convert.ToBoolean(value); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("arrhenius-VFPF-session-date-utc"))?.Value ?? "";
+                value = attrColl.GetNamedItem("arrhenius-VFPF-session-date-utc")?.Value ?? "";
                 if (value != "") { result.ArrheniusVFPFDate = Convert.ToDateTime(value); }
-                result.Location = ((XmlAttribute)attrColl.GetNamedItem("sample-location"))?.Value ?? "";
-                value = ((XmlAttribute)attrColl.GetNamedItem("liquid-temp"))?.Value ?? "";
+                result.Location = attrColl.GetNamedItem("sample-location")?.Value ?? "";
+                value = attrColl.GetNamedItem("liquid-temp")?.Value ?? "";
                 if (value != "") { result.LiquidTemp = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("test-kV"))?.Value ?? "";
+                value = attrColl.GetNamedItem("test-kV")?.Value ?? "";
                 if (value != "") { result.kV = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                result.Circuit = ((XmlAttribute)attrColl.GetNamedItem("test-circuit"))?.Value ?? "";
-                value = ((XmlAttribute)attrColl.GetNamedItem("mA"))?.Value ?? "";
+                result.Circuit = attrColl.GetNamedItem("test-circuit")?.Value ?? "";
+                value = attrColl.GetNamedItem("mA")?.Value ?? "";
                 if (value != "") { result.mA = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("watts"))?.Value ?? "";
+                value = attrColl.GetNamedItem("watts")?.Value ?? "";
                 if (value != "") { result.Watts = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("measured-cap"))?.Value ?? "";
+                value = attrColl.GetNamedItem("measured-cap")?.Value ?? "";
                 if (value != "") { result.Cap = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("pfm"))?.Value ?? "";
+                value = attrColl.GetNamedItem("pfm")?.Value ?? "";
                 if (value != "") { result.PF = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("correction-factor"))?.Value ?? "";
+                value = attrColl.GetNamedItem("correction-factor")?.Value ?? "";
                 if (value != "") { result.TCF = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("pfc"))?.Value ?? "";
+                value = attrColl.GetNamedItem("pfc")?.Value ?? "";
                 if (value != "") { result.PFTCF = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
                 XmlNode iwcNode = node.SelectSingleNode("iwc-data");
                 if( iwcNode != null)
@@ -186,23 +186,23 @@ namespace LORMEREL
             {
                 OilQualityResult result = new OilQualityResult();
                 XmlAttributeCollection attrColl = node.Attributes;
-                result.Color = ((XmlAttribute)attrColl.GetNamedItem("color"))?.Value ?? "";
-                result.Description = ((XmlAttribute)attrColl.GetNamedItem("description"))?.Value ?? "";
-                String value = ((XmlAttribute)attrColl.GetNamedItem("sp-gravity"))?.Value ?? "";
+                result.Color = attrColl.GetNamedItem("color")?.Value ?? "";
+                result.Description = attrColl.GetNamedItem("description")?.Value ?? "";
+                String value = attrColl.GetNamedItem("sp-gravity")?.Value ?? "";
                 if ( value != "") { result.SPGravity = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("astm-d1816"))?.Value ?? "";
+                value = attrColl.GetNamedItem("astm-d1816")?.Value ?? "";
                 if (value != "") { result.ASTMD1816 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("astm-d877"))?.Value ?? "";
+                value = attrColl.GetNamedItem("astm-d877")?.Value ?? "";
                 if (value != "") { result.ASTMD877 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("percent-pf-25c"))?.Value ?? "";
+                value = attrColl.GetNamedItem("percent-pf-25c")?.Value ?? "";
                 if (value != "") { result.Percent25 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("percent-pf-100c"))?.Value ?? "";
+                value = attrColl.GetNamedItem("percent-pf-100c")?.Value ?? "";
                 if (value != "") { result.Percent100 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("water-content"))?.Value ?? "";
+                value = attrColl.GetNamedItem("water-content")?.Value ?? "";
                 if (value != "") { result.WaterContent = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("neutral-num"))?.Value ?? "";
+                value = attrColl.GetNamedItem("neutral-num")?.Value ?? "";
                 if (value != "") { result.NeutralNum = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("ift"))?.Value ?? "";
+                value = attrColl.GetNamedItem("ift")?.Value ?? "";
                 if (value != "") { result.IFT = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
                 return result;
             }
@@ -214,32 +214,32 @@ namespace LORMEREL
             {
                 DissolvedGas result = new DissolvedGas();
                 XmlAttributeCollection attrColl = node.Attributes;
-                result.Description = ((XmlAttribute)attrColl.GetNamedItem("description"))?.Value ?? "";
-                String value = ((XmlAttribute)attrColl.GetNamedItem("top-oil-temp"))?.Value ?? "";
+                result.Description = attrColl.GetNamedItem("description")?.Value ?? "";
+                String value = attrColl.GetNamedItem("top-oil-temp")?.Value ?? "";
                 if (value != "") { result.TopOilTemp = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("h2"))?.Value ?? "";
+                value = attrColl.GetNamedItem("h2")?.Value ?? "";
                 if (value != "") { result.H2 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("o2"))?.Value ?? "";
+                value = attrColl.GetNamedItem("o2")?.Value ?? "";
                 if (value != "") { result.O2 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("n2"))?.Value ?? "";
+                value = attrColl.GetNamedItem("n2")?.Value ?? "";
                 if (value != "") { result.N2 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("ch4"))?.Value ?? "";
+                value = attrColl.GetNamedItem("ch4")?.Value ?? "";
                 if (value != "") { result.CH4 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("co"))?.Value ?? "";
+                value = attrColl.GetNamedItem("co")?.Value ?? "";
                 if (value != "") { result.CO = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("c2h6"))?.Value ?? "";
+                value = attrColl.GetNamedItem("c2h6")?.Value ?? "";
                 if (value != "") { result.C2H6 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("co2"))?.Value ?? "";
+                value = attrColl.GetNamedItem("co2")?.Value ?? "";
                 if (value != "") { result.CO2 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("c2h4"))?.Value ?? "";
+                value = attrColl.GetNamedItem("c2h4")?.Value ?? "";
                 if (value != "") { result.C2H4 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("c2h2"))?.Value ?? "";
+                value = attrColl.GetNamedItem("c2h2")?.Value ?? "";
                 if (value != "") { result.C2H2 = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("total-gas"))?.Value ?? "";
+                value = attrColl.GetNamedItem("total-gas")?.Value ?? "";
                 if (value != "") { result.TotalGas = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("combined-gas"))?.Value ?? "";
+                value = attrColl.GetNamedItem("combined-gas")?.Value ?? "";
                 if (value != "") { result.CombinedGas = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("est-tcg-percent"))?.Value ?? "";
+                value = attrColl.GetNamedItem("est-tcg-percent")?.Value ?? "";
                 if (value != "") { result.TcgPercent = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
                 return result;
             }
@@ -251,17 +251,17 @@ namespace LORMEREL
             {
                 HCIWCData result = new HCIWCData();
                 XmlAttributeCollection attrColl = node.Attributes;
-                String value = ((XmlAttribute)attrColl.GetNamedItem("m-mtrL"))?.Value ?? "";
+                String value = attrColl.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (value != "") { result.MMtrL = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("w-mtrL"))?.Value ?? "";
+                value = attrColl.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (value != "") { result.WMtrL = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("p-mtrL"))?.Value ?? "";
+                value = attrColl.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (value != "") { result.PMtrL = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("m-mtrR"))?.Value ?? "";
+                value = attrColl.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (value != "") { result.MMtrR = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("w-mtrR"))?.Value ?? "";
+                value = attrColl.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (value != "") { result.WMtrR = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
-                value = ((XmlAttribute)attrColl.GetNamedItem("p-mtrR"))?.Value ?? "";
+                value = attrColl.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (value != "") { result.PMtrR = Convert.ToDouble(value, CultureInfo.InvariantCulture); }
                 return result;
             }

@@ -76,11 +76,11 @@ namespace LORMEREL
                 {
                     if (LRFields.Attributes != null)
                     {
-                        DetcPosition = ((XmlAttribute)LRFields.Attributes.GetNamedItem("detc-position"))?.Value ?? "";
-                        LtcPosition = ((XmlAttribute)LRFields.Attributes.GetNamedItem("ltc-position"))?.Value ?? "";
-                        BaseMVA = ((XmlAttribute)LRFields.Attributes.GetNamedItem("base-MVA"))?.Value ?? "";
-                        BaseKV = ((XmlAttribute)LRFields.Attributes.GetNamedItem("base-kV"))?.Value ?? "";
-                        Impedance = ((XmlAttribute)LRFields.Attributes.GetNamedItem("impedance"))?.Value ?? "";
+                        DetcPosition = LRFields.Attributes.GetNamedItem("detc-position")?.Value ?? "";
+                        LtcPosition = LRFields.Attributes.GetNamedItem("ltc-position")?.Value ?? "";
+                        BaseMVA = LRFields.Attributes.GetNamedItem("base-MVA")?.Value ?? "";
+                        BaseKV = LRFields.Attributes.GetNamedItem("base-kV")?.Value ?? "";
+                        Impedance = LRFields.Attributes.GetNamedItem("impedance")?.Value ?? "";
                     }
                 }
 
@@ -105,9 +105,9 @@ namespace LORMEREL
         {
             if (AttrCollection != null)
             {
-                ID = ((XmlAttribute)AttrCollection.GetNamedItem("id"))?.Value ?? "";
-                DetcID = ((XmlAttribute)AttrCollection.GetNamedItem("detc-id"))?.Value ?? "";
-                LtcID = ((XmlAttribute)AttrCollection.GetNamedItem("ltc-id"))?.Value ?? "";
+                ID = AttrCollection.GetNamedItem("id")?.Value ?? "";
+                DetcID = AttrCollection.GetNamedItem("detc-id")?.Value ?? "";
+                LtcID = AttrCollection.GetNamedItem("ltc-id")?.Value ?? "";
             }
         }
     }

@@ -155,35 +155,35 @@ namespace LORMEREL
         {
             if (AttrCollection != null)
             {
-                ID = ((XmlAttribute)AttrCollection.GetNamedItem("id"))?.Value ?? "";
-                LineID = ((XmlAttribute)AttrCollection.GetNamedItem("line-id"))?.Value ?? "";
-                TapChangerType = ((XmlAttribute)AttrCollection.GetNamedItem("tapchanger-type"))?.Value ?? "";
-                Winding = ((XmlAttribute)AttrCollection.GetNamedItem("winding"))?.Value ?? "";
-                Description = ((XmlAttribute)AttrCollection.GetNamedItem("description"))?.Value ?? "";
-                Manufacturer = ((XmlAttribute)AttrCollection.GetNamedItem("mfr"))?.Value ?? "";
-                Type = ((XmlAttribute)AttrCollection.GetNamedItem("type"))?.Value ?? "";
-                TapChangerSerialNum = ((XmlAttribute)AttrCollection.GetNamedItem("tapchanger-serial-num"))?.Value ?? "";
-                string sVal = ((XmlAttribute)AttrCollection.GetNamedItem("int-steps"))?.Value ?? "";
+                ID = AttrCollection.GetNamedItem("id")?.Value ?? "";
+                LineID = AttrCollection.GetNamedItem("line-id")?.Value ?? "";
+                TapChangerType = AttrCollection.GetNamedItem("tapchanger-type")?.Value ?? "";
+                Winding = AttrCollection.GetNamedItem("winding")?.Value ?? "";
+                Description = AttrCollection.GetNamedItem("description")?.Value ?? "";
+                Manufacturer = AttrCollection.GetNamedItem("mfr")?.Value ?? "";
+                Type = AttrCollection.GetNamedItem("type")?.Value ?? "";
+                TapChangerSerialNum = AttrCollection.GetNamedItem("tapchanger-serial-num")?.Value ?? "";
+                string sVal = AttrCollection.GetNamedItem("int-steps")?.Value ?? "";
                 if (sVal != "")
                     IntSteps = Convert.ToInt32(sVal);
-                sVal = ((XmlAttribute)AttrCollection.GetNamedItem("steps-up"))?.Value ?? "";
+                sVal = AttrCollection.GetNamedItem("steps-up")?.Value ?? "";
                 if (sVal != "")
                     StepsUp = Convert.ToInt32(sVal);
-                sVal = ((XmlAttribute)AttrCollection.GetNamedItem("steps-down"))?.Value ?? "";
+                sVal = AttrCollection.GetNamedItem("steps-down")?.Value ?? "";
                 if (sVal != "")
                     StepsDown = Convert.ToInt32(sVal);
-                sVal = ((XmlAttribute)AttrCollection.GetNamedItem("StepkV"))?.Value ?? "";
+                sVal = AttrCollection.GetNamedItem("StepkV")?.Value ?? "";
                 if (sVal != "")
                     StepkV = Convert.ToDouble(sVal, CultureInfo.InvariantCulture);
-                sVal = ((XmlAttribute)AttrCollection.GetNamedItem("neutral-positions"))?.Value ?? "";
+                sVal = AttrCollection.GetNamedItem("neutral-positions")?.Value ?? "";
                 if (sVal != "")
                     NeutralPositions = Convert.ToInt32(sVal);
-                DblBoost = ((XmlAttribute)AttrCollection.GetNamedItem("dbl-boost"))?.Value ?? "";
-                DblBuck = ((XmlAttribute)AttrCollection.GetNamedItem("dbl-buck"))?.Value ?? "";
-                OilVolume = ((XmlAttribute)AttrCollection.GetNamedItem("oil-volume"))?.Value ?? "";
-                NamingPref = ((XmlAttribute)AttrCollection.GetNamedItem("naming-preference"))?.Value ?? "";
-                PulseDuration = ((XmlAttribute)AttrCollection.GetNamedItem("pulse-duration"))?.Value ?? "";
-                DelayAfterMovement = ((XmlAttribute)AttrCollection.GetNamedItem("delay-after-movement"))?.Value ?? "";
+                DblBoost = AttrCollection.GetNamedItem("dbl-boost")?.Value ?? "";
+                DblBuck = AttrCollection.GetNamedItem("dbl-buck")?.Value ?? "";
+                OilVolume = AttrCollection.GetNamedItem("oil-volume")?.Value ?? "";
+                NamingPref = AttrCollection.GetNamedItem("naming-preference")?.Value ?? "";
+                PulseDuration = AttrCollection.GetNamedItem("pulse-duration")?.Value ?? "";
+                DelayAfterMovement = AttrCollection.GetNamedItem("delay-after-movement")?.Value ?? "";
 
             }
         }

@@ -40,9 +40,9 @@ namespace LORMEREL
         {
             if (AttrCollection != null)
             {
-                TapChangerID = ((XmlAttribute)AttrCollection.GetNamedItem("tapchanger-id"))?.Value ?? "";
-                TapChangerPosition = ((XmlAttribute)AttrCollection.GetNamedItem("tapchanger-position"))?.Value ?? "";
-                TapChangerType = ((XmlAttribute)AttrCollection.GetNamedItem("tapchanger-type"))?.Value ?? "";
+                TapChangerID = AttrCollection.GetNamedItem("tapchanger-id")?.Value ?? "";
+                TapChangerPosition = AttrCollection.GetNamedItem("tapchanger-position")?.Value ?? "";
+                TapChangerType = AttrCollection.GetNamedItem("tapchanger-type")?.Value ?? "";
             }
         }
 

@@ -54,11 +54,11 @@ namespace LORMEREL
         {
             if (AttrCollection != null)
             {
-                Winding = ((XmlAttribute)AttrCollection.GetNamedItem("Winding"))?.Value ?? "";
-                WindingType = ((XmlAttribute)AttrCollection.GetNamedItem("WindingType"))?.Value ?? "";
-                WindingSubType = ((XmlAttribute)AttrCollection.GetNamedItem("WindingSubType"))?.Value ?? "";
-                IECVector = ((XmlAttribute)AttrCollection.GetNamedItem("IECVector"))?.Value ?? "";
-                TerminalRotation = ((XmlAttribute)AttrCollection.GetNamedItem("TerminalRotation"))?.Value ?? "";
+                Winding = AttrCollection.GetNamedItem("Winding")?.Value ?? "";
+                WindingType = AttrCollection.GetNamedItem("WindingType")?.Value ?? "";
+                WindingSubType = AttrCollection.GetNamedItem("WindingSubType")?.Value ?? "";
+                IECVector = AttrCollection.GetNamedItem("IECVector")?.Value ?? "";
+                TerminalRotation = AttrCollection.GetNamedItem("TerminalRotation")?.Value ?? "";
             }
         }
     }

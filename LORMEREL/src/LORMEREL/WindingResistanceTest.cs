@@ -34,8 +34,8 @@ namespace LORMEREL
             if (node != null)
             {
                 XmlAttributeCollection col = node.Attributes;
-                Manufacturer = (string)col.GetNamedItem("manufacturer")?.Value ?? "";
-                SerialNum = (string)col.GetNamedItem("serial-number")?.Value ?? "";
+                Manufacturer = col.GetNamedItem("manufacturer")?.Value ?? "";
+                SerialNum = col.GetNamedItem("serial-number")?.Value ?? "";
 
             }
         }
@@ -231,19 +231,19 @@ namespace LORMEREL
                 string str;
 
                 XmlAttributeCollection col = node.Attributes;
-                Connection1 = (string)col.GetNamedItem("conn-1")?.Value ?? "";
-                Connection2 = (string)col.GetNamedItem("conn-2")?.Value ?? "";
-                Connection3 = (string)col.GetNamedItem("conn-3")?.Value ?? "";
-                Connection4 = (string)col.GetNamedItem("conn-4")?.Value ?? "";
-                Connection5 = (string)col.GetNamedItem("conn-5")?.Value ?? "";
-                Connection6 = (string)col.GetNamedItem("conn-6")?.Value ?? "";
+                Connection1 = col.GetNamedItem("conn-1")?.Value ?? "";
+                Connection2 = col.GetNamedItem("conn-2")?.Value ?? "";
+                Connection3 = col.GetNamedItem("conn-3")?.Value ?? "";
+                Connection4 = col.GetNamedItem("conn-4")?.Value ?? "";
+                Connection5 = col.GetNamedItem("conn-5")?.Value ?? "";
+                Connection6 = col.GetNamedItem("conn-6")?.Value ?? "";
 
-                Description1 = (string)col.GetNamedItem("circuit-description-1")?.Value ?? "";
-                Description2 = (string)col.GetNamedItem("circuit-description-2")?.Value ?? "";
-                Description3 = (string)col.GetNamedItem("circuit-description-3")?.Value ?? "";
+                Description1 = col.GetNamedItem("circuit-description-1")?.Value ?? "";
+                Description2 = col.GetNamedItem("circuit-description-2")?.Value ?? "";
+                Description3 = col.GetNamedItem("circuit-description-3")?.Value ?? "";
 
                 //Convert rated voltage to double
-                str = (string)col.GetNamedItem("rated-volts")?.Value ?? "";
+                str = col.GetNamedItem("rated-volts")?.Value ?? "";
                 if (str != "")
                     RatedVoltage = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
@@ -289,25 +289,25 @@ namespace LORMEREL
                 XmlAttributeCollection col = node.Attributes;
 
                 //Attributes
-                str = (string)col.GetNamedItem("date-tested-utc")?.Value ?? "";
+                str = col.GetNamedItem("date-tested-utc")?.Value ?? "";
                 if (str != "")
                     Date = Convert.ToDateTime(str);
 
-                Rating = (string)col.GetNamedItem("rating-expert-system")?.Value ?? "";
-                RatedBy = (string)col.GetNamedItem("rating-tester")?.Value ?? "";
-                Message = (string)col.GetNamedItem("message-expert-system")?.Value ?? "";
+                Rating = col.GetNamedItem("rating-expert-system")?.Value ?? "";
+                RatedBy = col.GetNamedItem("rating-tester")?.Value ?? "";
+                Message = col.GetNamedItem("message-expert-system")?.Value ?? "";
 
-                str = (string)col.GetNamedItem("IEEE-Standard-Data")?.Value ?? "";
+                str = col.GetNamedItem("IEEE-Standard-Data")?.Value ?? "";
                 Standard = str != "" && Convert.ToBoolean(str);
 
-                str = (string)col.GetNamedItem("requested-test-amps")?.Value ?? "";
+                str = col.GetNamedItem("requested-test-amps")?.Value ?? "";
                 if (str != "")
                     RequestAmps = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("include-in-plot")?.Value ?? "";
+                str = col.GetNamedItem("include-in-plot")?.Value ?? "";
                 Included = str != "" && Convert.ToBoolean(str);
 
-                str = (string)col.GetNamedItem("dc-voltage-limit")?.Value ?? "";
+                str = col.GetNamedItem("dc-voltage-limit")?.Value ?? "";
                 if (str != "")
                     DCLimit = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
@@ -336,27 +336,27 @@ namespace LORMEREL
 
                 XmlAttributeCollection col = node.Attributes;
 
-                string str = (string)col.GetNamedItem("m-mtrL")?.Value ?? "";
+                string str = col.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (str != "")
                     data.MMtrL = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("w-mtrL")?.Value ?? "";
+                str = col.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (str != "")
                     data.WMtrL = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("p-mtrL")?.Value ?? "";
+                str = col.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (str != "")
                     data.PMtrL = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("m-mtrR")?.Value ?? "";
+                str = col.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (str != "")
                     data.MMtrR = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("w-mtrR")?.Value ?? "";
+                str = col.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (str != "")
                     data.WMtrR = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("p-mtrR")?.Value ?? "";
+                str = col.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (str != "")
                     data.PMtrR = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
@@ -467,87 +467,87 @@ namespace LORMEREL
                 XmlAttributeCollection col = node.Attributes;
 
                 //Attributes
-                str = (string)col.GetNamedItem("date-tested-utc")?.Value ?? "";
+                str = col.GetNamedItem("date-tested-utc")?.Value ?? "";
                 if (str != "")
                     Date = Convert.ToDateTime(str);
 
-                Rating = (string)col.GetNamedItem("rating-expert-system")?.Value ?? "";
-                RatedBy = (string)col.GetNamedItem("rating-tester")?.Value ?? "";
-                Message = (string)col.GetNamedItem("message-expert-system")?.Value ?? "";
+                Rating = col.GetNamedItem("rating-expert-system")?.Value ?? "";
+                RatedBy = col.GetNamedItem("rating-tester")?.Value ?? "";
+                Message = col.GetNamedItem("message-expert-system")?.Value ?? "";
 
-                Circuit1 = (string)col.GetNamedItem("test-circuit-1")?.Value ?? "";
-                Circuit2 = (string)col.GetNamedItem("test-circuit-2")?.Value ?? "";
-                Circuit3 = (string)col.GetNamedItem("test-circuit-3")?.Value ?? "";
+                Circuit1 = col.GetNamedItem("test-circuit-1")?.Value ?? "";
+                Circuit2 = col.GetNamedItem("test-circuit-2")?.Value ?? "";
+                Circuit3 = col.GetNamedItem("test-circuit-3")?.Value ?? "";
 
-                str = (string)col.GetNamedItem("corr-factor1")?.Value ?? "";
+                str = col.GetNamedItem("corr-factor1")?.Value ?? "";
                 if (str != "")
                     CorrFactor1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("calculated-resistance1")?.Value ?? "";
+                str = col.GetNamedItem("calculated-resistance1")?.Value ?? "";
                 if (str != "")
                     CalcRes1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("corrected-resistance1")?.Value ?? "";
+                str = col.GetNamedItem("corrected-resistance1")?.Value ?? "";
                 if (str != "")
                     CorrRes1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("spread-ab")?.Value ?? "";
+                str = col.GetNamedItem("spread-ab")?.Value ?? "";
                 if (str != "")
                     ABSpread = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("corr-factor2")?.Value ?? "";
+                str = col.GetNamedItem("corr-factor2")?.Value ?? "";
                 if (str != "")
                     CorrFactor2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("calculated-resistance2")?.Value ?? "";
+                str = col.GetNamedItem("calculated-resistance2")?.Value ?? "";
                 if (str != "")
                     CalcRes2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("corrected-resistance2")?.Value ?? "";
+                str = col.GetNamedItem("corrected-resistance2")?.Value ?? "";
                 if (str != "")
                     CorrRes2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("spread-bc")?.Value ?? "";
+                str = col.GetNamedItem("spread-bc")?.Value ?? "";
                 if (str != "")
                     BCSpread = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("corr-factor3")?.Value ?? "";
+                str = col.GetNamedItem("corr-factor3")?.Value ?? "";
                 if (str != "")
                     CorrFactor3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("calculated-resistance3")?.Value ?? "";
+                str = col.GetNamedItem("calculated-resistance3")?.Value ?? "";
                 if (str != "")
                     CalcRes3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("corrected-resistance3")?.Value ?? "";
+                str = col.GetNamedItem("corrected-resistance3")?.Value ?? "";
                 if (str != "")
                     CorrRes3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("spread-ca")?.Value ?? "";
+                str = col.GetNamedItem("spread-ca")?.Value ?? "";
                 if (str != "")
                     CASpread = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("test-kV1")?.Value ?? "";
+                str = col.GetNamedItem("test-kV1")?.Value ?? "";
                 if (str != "")
                     TestkV1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("test-kV2")?.Value ?? "";
+                str = col.GetNamedItem("test-kV2")?.Value ?? "";
                 if (str != "")
                     TestkV2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("test-kV3")?.Value ?? "";
+                str = col.GetNamedItem("test-kV3")?.Value ?? "";
                 if (str != "")
                     TestkV3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("actual-amps1")?.Value ?? "";
+                str = col.GetNamedItem("actual-amps1")?.Value ?? "";
                 if (str != "")
                     Amps1 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("actual-amps2")?.Value ?? "";
+                str = col.GetNamedItem("actual-amps2")?.Value ?? "";
                 if (str != "")
                     Amps2 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
 
-                str = (string)col.GetNamedItem("actual-amps3")?.Value ?? "";
+                str = col.GetNamedItem("actual-amps3")?.Value ?? "";
                 if (str != "")
                     Amps3 = Convert.ToDouble(str, CultureInfo.InvariantCulture);
             }

@@ -44,7 +44,6 @@ namespace SOLNOREX
                 ltr = new LVTTRTestResult();
 
                 String val = "";
-                XmlAttribute xAttribute;
                 XmlAttributeCollection xAttributeCollection;
 
                 xAttributeCollection = node.Attributes;
@@ -60,87 +59,79 @@ namespace SOLNOREX
                     xAttributeCollection = ratiotest.Attributes;
 
                     // test date
-                    xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("date-tested-utc");
-                    val = xAttribute != null ? xAttribute.Value : "";
+                    val = xAttributeCollection.GetNamedItem("date-tested-utc")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.Date = Convert.ToDateTime(val);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("rating-expert-system")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                    ltr.Rating = xAttribute != null ? xAttribute.Value : "";
+                    ltr.Rating = xAttributeCollection.GetNamedItem("rating-expert-system")?.Value ?? "";
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("rating-tester")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                    ltr.RatedBy = xAttribute != null ? xAttribute.Value : "";
+                    ltr.RatedBy = xAttributeCollection.GetNamedItem("rating-tester")?.Value ?? "";
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("message-expert-system")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                    ltr.Message = xAttribute != null ? xAttribute.Value : "";
+                    ltr.Message = xAttributeCollection.GetNamedItem("message-expert-system")?.Value ?? "";
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("requested-test-kV")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("requested-test-kV")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.RequestedkV = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("hv-volt")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("hv-volt")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.HvVolt = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("lv-volt")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("lv-volt")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.LvVolt = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("benchmark-ratio")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("benchmark-ratio")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.BenchRatio = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("min-limit")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("min-limit")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.MinLimit = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("max-limit")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("max-limit")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.MaxLimit = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("benchmark-ratio-triple-phase")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("benchmark-ratio-triple-phase")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.BenchRatioTriple = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("min-limit-triple-phase")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("min-limit-triple-phase")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.MinLimitTriple = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("max-limit-triple-phase")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                    val = xAttributeCollection.GetNamedItem("max-limit-triple-phase")?.Value ?? "";
                     if (val != "")
                     {
                         ltr.MaxLimitTriple = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                     }
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("detc-id")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                    ltr.DetcId = xAttribute != null ? xAttribute.Value : "";
+                    ltr.DetcId = xAttributeCollection.GetNamedItem("detc-id")?.Value ?? "";
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("ltc-id")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                    ltr.LtcId = xAttribute != null ? xAttribute.Value : "";
+                    ltr.LtcId = xAttributeCollection.GetNamedItem("ltc-id")?.Value ?? "";
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("tri-phase-rating-expert-system")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                    ltr.TripleRating = xAttribute != null ? xAttribute.Value : "";
+                    ltr.TripleRating = xAttributeCollection.GetNamedItem("tri-phase-rating-expert-system")?.Value ?? "";
 
-                    val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("tri-phase-rating-tester")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                    ltr.TripleRatedBy = xAttribute != null ? xAttribute.Value : "";
+                    ltr.TripleRatedBy = xAttributeCollection.GetNamedItem("tri-phase-rating-tester")?.Value ?? "";
 
                     XmlNode iwc = ratiotest.SelectSingleNode("iwc-data");
                     if (iwc != null)
@@ -167,43 +158,42 @@ namespace SOLNOREX
             String val = "";
             if (node != null)
             {
-                XmlAttribute xAttribute;
                 XmlAttributeCollection xAttributeCollection;
                 iwc = new HCIWCData();
 
                 xAttributeCollection = node.Attributes;
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrL")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                val = xAttributeCollection.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.MMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrL")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                val = xAttributeCollection.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.WMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrL")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                val = xAttributeCollection.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.PMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrR")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                val = xAttributeCollection.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.MMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                  }
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrR")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                val = xAttributeCollection.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.WMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrR")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                val = xAttributeCollection.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.PMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
@@ -219,40 +209,29 @@ namespace SOLNOREX
             {
                 cs = new LVTTRCableState();
 
-                XmlAttribute xAttribute;
                 XmlAttributeCollection xAttributeCollection;
 
                 xAttributeCollection = node.Attributes;
 
-                string temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("HV1")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.HV1 = xAttribute != null ? xAttribute.Value : "";
+                cs.HV1 = xAttributeCollection.GetNamedItem("HV1")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("HV2")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.HV2 = xAttribute != null ? xAttribute.Value : "";
+                cs.HV2 = xAttributeCollection.GetNamedItem("HV2")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("LV1")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.LV1 = xAttribute != null ? xAttribute.Value : "";
+                cs.LV1 = xAttributeCollection.GetNamedItem("LV1")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("LV2")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.LV2 = xAttribute != null ? xAttribute.Value : "";
+                cs.LV2 = xAttributeCollection.GetNamedItem("LV2")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("LV3")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.LV3 = xAttribute != null ? xAttribute.Value : "";
+                cs.LV3 = xAttributeCollection.GetNamedItem("LV3")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("LVN")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.LVN = xAttribute != null ? xAttribute.Value : "";
+                cs.LVN = xAttributeCollection.GetNamedItem("LVN")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("M1")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.M1 = xAttribute != null ? xAttribute.Value : "";
+                cs.M1 = xAttributeCollection.GetNamedItem("M1")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("M2")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.M2 = xAttribute != null ? xAttribute.Value : "";
+                cs.M2 = xAttributeCollection.GetNamedItem("M2")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("M3")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.M3 = xAttribute != null ? xAttribute.Value : "";
+                cs.M3 = xAttributeCollection.GetNamedItem("M3")?.Value ?? "";
 
-                temp = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("MG")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                cs.MG = xAttribute != null ? xAttribute.Value : "";
+                cs.MG = xAttributeCollection.GetNamedItem("MG")?.Value ?? "";
             }
             return cs;
         }

@@ -130,18 +130,18 @@ namespace SOLNOREX
                 XmlAttributeCollection xAttributeCollection;
                 xAttributeCollection = node.Attributes;
 
-                Conn1 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-1"))?.Value ?? "";
-                Conn2 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-2"))?.Value ?? "";
-                Conn3 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-3"))?.Value ?? "";
-                Conn4 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-4"))?.Value ?? "";
-                Conn5 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-5"))?.Value ?? "";
-                Conn6 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-6"))?.Value ?? "";
-                Conn7 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-7"))?.Value ?? "";
-                Conn8 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-8"))?.Value ?? "";
-                Conn9 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-9"))?.Value ?? "";
-                Conn10 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-10"))?.Value ?? "";
-                Conn11 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-11"))?.Value ?? "";
-                Conn12 = ((XmlAttribute)xAttributeCollection.GetNamedItem("conn-12"))?.Value ?? "";
+                Conn1 = xAttributeCollection.GetNamedItem("conn-1")?.Value ?? "";
+                Conn2 = xAttributeCollection.GetNamedItem("conn-2")?.Value ?? "";
+                Conn3 = xAttributeCollection.GetNamedItem("conn-3")?.Value ?? "";
+                Conn4 = xAttributeCollection.GetNamedItem("conn-4")?.Value ?? "";
+                Conn5 = xAttributeCollection.GetNamedItem("conn-5")?.Value ?? "";
+                Conn6 = xAttributeCollection.GetNamedItem("conn-6")?.Value ?? "";
+                Conn7 = xAttributeCollection.GetNamedItem("conn-7")?.Value ?? "";
+                Conn8 = xAttributeCollection.GetNamedItem("conn-8")?.Value ?? "";
+                Conn9 = xAttributeCollection.GetNamedItem("conn-9")?.Value ?? "";
+                Conn10 = xAttributeCollection.GetNamedItem("conn-10")?.Value ?? "";
+                Conn11 = xAttributeCollection.GetNamedItem("conn-11")?.Value ?? "";
+                Conn12 = xAttributeCollection.GetNamedItem("conn-12")?.Value ?? "";
             }
         }
 
@@ -153,32 +153,28 @@ namespace SOLNOREX
             {
                 oltcres = new OLTCDRMResult();
 
-                XmlAttribute xAttribute;
                 XmlAttributeCollection xAttributeCollection;
 
                 xAttributeCollection = node.Attributes;
 
                 // read attributes
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("date-tested-utc")) != null ?((XmlAttribute)xAttribute).Value:"");
+                val = xAttributeCollection.GetNamedItem("date-tested-utc")?.Value ?? "";
                 if (val != "")
                 {
                     oltcres.Date = Convert.ToDateTime(val);
                 }
                 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("rating-expert-system")) != null ?((XmlAttribute)xAttribute).Value:"");
-                oltcres.Rating = xAttribute != null ? xAttribute.Value : "";
+                oltcres.Rating = xAttributeCollection.GetNamedItem("rating-expert-system")?.Value ?? "";
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("rating-tester")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                oltcres.RatedBy = xAttribute != null ? xAttribute.Value : "";
+                oltcres.RatedBy = xAttributeCollection.GetNamedItem("rating-tester")?.Value ?? "";
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("dc-voltage-limit")) != null ? ((XmlAttribute)xAttribute).Value : "");
+                val = xAttributeCollection.GetNamedItem("dc-voltage-limit")?.Value ?? "";
                 if (val != "")
                 {
                     oltcres.DCLimit = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("sampling-rate")) != null ? ((XmlAttribute)xAttribute).Value : "");
-                oltcres.SamplingRate = xAttribute != null ? xAttribute.Value : "";
+                oltcres.SamplingRate = xAttributeCollection.GetNamedItem("sampling-rate")?.Value ?? "";
 
                 XmlNode iwcdata = node.SelectSingleNode("iwc-data");
                 if (iwcdata != null)
@@ -273,24 +269,22 @@ namespace SOLNOREX
             {
                 PhaseResult pr = new PhaseResult();
 
-                XmlAttribute xAttribute;
                 XmlAttributeCollection xAttributeCollection;
                 string val;
 
                 xAttributeCollection = node.Attributes;
                 // read test circuit
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("test-circuit"))?.Value ?? "");
-                pr.TestCircuit = xAttribute != null ? xAttribute.Value : "";
+                pr.TestCircuit = xAttributeCollection.GetNamedItem("test-circuit")?.Value ?? "";
 
                 // read test kV
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("test-kV1"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("test-kV1")?.Value ?? "";
                 if (val != "")
                 {
                     pr.TestkV = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read actual amp
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("actual-amps1"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("actual-amps1")?.Value ?? "";
                 if (val != "")
                 {
                     pr.ActualAmps = Convert.ToDouble(val, CultureInfo.InvariantCulture);
@@ -307,22 +301,18 @@ namespace SOLNOREX
             if (node != null)
             {
                 TapChangerReference tr = new TapChangerReference();
-                XmlAttribute xAttribute;
                 XmlAttributeCollection xAttributeCollection;
 
 
                 xAttributeCollection = node.Attributes;
                 // read tap id
-                string val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("tapchanger-id"))?.Value);
-                tr.TapId = xAttribute != null ? xAttribute.Value : "";
+                tr.TapId = xAttributeCollection.GetNamedItem("tapchanger-id")?.Value ?? "";
 
                 // read tap position
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("tapchanger-position"))?.Value);
-                tr.TapPosition = xAttribute != null ? xAttribute.Value : "";
+                tr.TapPosition = xAttributeCollection.GetNamedItem("tapchanger-position")?.Value ?? "";
 
                 // read tap type
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("tapchanger-type"))?.Value);
-                tr.TapType = xAttribute != null ? xAttribute.Value : "";
+                tr.TapType = xAttributeCollection.GetNamedItem("tapchanger-type")?.Value ?? "";
 
                 return tr;
             }
@@ -336,49 +326,48 @@ namespace SOLNOREX
             {
                 HCIWCData iwc = new HCIWCData();
 
-                XmlAttribute xAttribute;
                 XmlAttributeCollection xAttributeCollection;
                 string val;
 
                 xAttributeCollection = node.Attributes;
 
                 // read mmtrL
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrL"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.MMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read wmtrL
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrL"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.WMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read pmtrL
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrL"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.PMtrL = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read mmtrR
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("m-mtrR"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.MMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read wmtrR
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("w-mtrR"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.WMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
                 }
 
                 // read pmtrR
-                val = (string)((xAttribute = (XmlAttribute)xAttributeCollection.GetNamedItem("p-mtrR"))?.Value ?? "");
+                val = xAttributeCollection.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (val != "")
                 {
                     iwc.PMtrR = Convert.ToDouble(val, CultureInfo.InvariantCulture);
