@@ -127,7 +127,6 @@ namespace CmnDatabaseExt
         /// <param name="query">The user function for linq operations.</param>
         public static EntityFormat CreateEntityFormat(Type entityType, Func<IEnumerable<EntityProperty>, IEnumerable<EntityProperty>> query = null)
         {
-            string tableName = DbExtensions.GetTableName(entityType);
             Func<Type, System.Reflection.MemberInfo, Type> getBaseType = (type, info) => { Type bType; ProcBase.GetSqlTypeInfo(out bType, type, info); return bType; };
             Func<Type, System.Reflection.MemberInfo, string> getSqlType = (type, info) => { Type bType; return ProcBase.GetSqlTypeInfo(out bType, type, info); };
             IEnumerable<EntityProperty> props =

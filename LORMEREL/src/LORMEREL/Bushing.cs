@@ -93,24 +93,17 @@ namespace LORMEREL
         {
             if (node != null)
             {
-                XmlAttributeCollection nl = node.Attributes;
+                XmlAttributeCollection attributes = node.Attributes;
 
-                String s;
+                ID = attributes.GetNamedItem("id")?.Value ?? "";
 
-                s = nl.GetNamedItem("id")?.Value ?? "";
-                ID = s;
+                SerialNum = attributes.GetNamedItem("serial-number")?.Value ?? "";
 
-                s = nl.GetNamedItem("serial-number")?.Value ?? "";
-                SerialNum = s;
+                Designation = attributes.GetNamedItem("designation")?.Value ?? "";
 
-                s = nl.GetNamedItem("designation")?.Value ?? "";
-                Designation = s;
+                Termination = attributes.GetNamedItem("termination-phase")?.Value ?? "";
 
-                s = nl.GetNamedItem("termination-phase")?.Value ?? "";
-                Termination = s;
-
-                s = nl.GetNamedItem("status")?.Value ?? "";
-                Status = s;
+                Status = attributes.GetNamedItem("status")?.Value ?? "";
             }
         }
         #endregion

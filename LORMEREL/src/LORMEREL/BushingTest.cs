@@ -74,8 +74,7 @@ namespace LORMEREL
         {
             if (node != null)
             {
-                String s = node.Attributes.GetNamedItem("bushing-id")?.Value ?? "";
-                ID = s;
+                ID = node.Attributes.GetNamedItem("bushing-id")?.Value ?? "";
 
                 XmlNodeList nl = node.SelectNodes("bushing-test-results-set/bushing-test-results");
 
@@ -102,67 +101,67 @@ namespace LORMEREL
 
                 String s;
 
-                XmlAttributeCollection nl = node.Attributes;
+                XmlAttributeCollection attributes = node.Attributes;
 
-                s = nl.GetNamedItem("date-tested-utc")?.Value ?? "";
+                s = attributes.GetNamedItem("date-tested-utc")?.Value ?? "";
                 if (s != "")
                 {
                     result.Date = Convert.ToDateTime(s);    
                 }
-                result.Rating = nl.GetNamedItem("rating-expert-system")?.Value ?? "";
-                result.Message = nl.GetNamedItem("message-expert-system")?.Value ?? "";
+                result.Rating = attributes.GetNamedItem("rating-expert-system")?.Value ?? "";
+                result.Message = attributes.GetNamedItem("message-expert-system")?.Value ?? "";
 
-                s = nl.GetNamedItem("requested-test-kV")?.Value ?? "";
+                s = attributes.GetNamedItem("requested-test-kV")?.Value ?? "";
                 if (s != "")
                 {
                     result.RequestedkV = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("test-kV")?.Value ?? "";
+                s = attributes.GetNamedItem("test-kV")?.Value ?? "";
                 if (s != "")
                 {
                     result.TestkV = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                result.TestCircuit = nl.GetNamedItem("test-circuit")?.Value ?? "";
+                result.TestCircuit = attributes.GetNamedItem("test-circuit")?.Value ?? "";
 
-                s = nl.GetNamedItem("mA")?.Value ?? "";
+                s = attributes.GetNamedItem("mA")?.Value ?? "";
                 if (s != "")
                 {
                     result.mA = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("watts")?.Value ?? "";
+                s = attributes.GetNamedItem("watts")?.Value ?? "";
                 if (s != "")
                 {
                     result.Watts = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("measured-cap")?.Value ?? "";
+                s = attributes.GetNamedItem("measured-cap")?.Value ?? "";
                 if (s != "")
                 {
                     result.Cap = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("correction-factor")?.Value ?? "";
+                s = attributes.GetNamedItem("correction-factor")?.Value ?? "";
                 if (s != "")
                 {
                     result.Correction = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("pfm")?.Value ?? "";
+                s = attributes.GetNamedItem("pfm")?.Value ?? "";
                 if (s != "")
                 {
                     result.Pfm = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("pfc")?.Value ?? "";
+                s = attributes.GetNamedItem("pfc")?.Value ?? "";
                 if (s != "")
                 {
                     result.Pfc = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                result.Insulation = nl.GetNamedItem("bushing-insulation")?.Value ?? "";
+                result.Insulation = attributes.GetNamedItem("bushing-insulation")?.Value ?? "";
 
                 XmlNode subNode = node.SelectSingleNode("iwc-data");
                 if (subNode != null)
@@ -185,61 +184,61 @@ namespace LORMEREL
 
                 String s;
 
-                XmlAttributeCollection nl = node.Attributes;
+                XmlAttributeCollection attributes = node.Attributes;
 
-                s = nl.GetNamedItem("date-tested-utc")?.Value ?? "";
+                s = attributes.GetNamedItem("date-tested-utc")?.Value ?? "";
                 if (s != "")
                 {
                     result.DateTested = Convert.ToDateTime(s);
                 }
 
-                result.Circuit = nl.GetNamedItem("test-circuit")?.Value ?? "";
-                result.LineId = nl.GetNamedItem("line-id")?.Value ?? "";
-                result.Insulation = nl.GetNamedItem("insulation")?.Value ?? "";
+                result.Circuit = attributes.GetNamedItem("test-circuit")?.Value ?? "";
+                result.LineId = attributes.GetNamedItem("line-id")?.Value ?? "";
+                result.Insulation = attributes.GetNamedItem("insulation")?.Value ?? "";
 
-                s = nl.GetNamedItem("start-frequency")?.Value ?? "";
+                s = attributes.GetNamedItem("start-frequency")?.Value ?? "";
                 if (s != "")
                 {
                     result.StartFreq = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("stop-frequency")?.Value ?? "";
+                s = attributes.GetNamedItem("stop-frequency")?.Value ?? "";
                 if (s != "")
                 {
                     result.StopFreq = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("temperature")?.Value ?? "";
+                s = attributes.GetNamedItem("temperature")?.Value ?? "";
                 if (s != "")
                 {
                     result.Temp = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("arrhenius-temp-corrected")?.Value ?? "";
+                s = attributes.GetNamedItem("arrhenius-temp-corrected")?.Value ?? "";
                 if (s != "")
                 {
                     result.ArrheniusTemp = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("arrhenius-activation-energy")?.Value ?? "";
+                s = attributes.GetNamedItem("arrhenius-activation-energy")?.Value ?? "";
                 if (s != "")
                 {
                     result.ArrheniusEnergy = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("arrhenius-measured-PF")?.Value ?? "";
+                s = attributes.GetNamedItem("arrhenius-measured-PF")?.Value ?? "";
                 if (s != "")
                 {
                     result.ArrheniusPF = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("arrhenius-corrected-PF")?.Value ?? "";
+                s = attributes.GetNamedItem("arrhenius-corrected-PF")?.Value ?? "";
                 if (s != "")
                 {
                     result.ArrheniusCorrectedPF = Convert.ToDouble(s, CultureInfo.InvariantCulture);
                 }
 
-                s = nl.GetNamedItem("arrhenius-tcf")?.Value ?? "";
+                s = attributes.GetNamedItem("arrhenius-tcf")?.Value ?? "";
                 if (s != "")
                 {
                     result.ArrheniusTCF = Convert.ToDouble(s, CultureInfo.InvariantCulture);
@@ -275,26 +274,26 @@ namespace LORMEREL
             {
                 HCIWCData result = new HCIWCData();
 
-                XmlAttributeCollection nl = node.Attributes;
+                XmlAttributeCollection attributes = node.Attributes;
 
                 String s;
 
-                s = nl.GetNamedItem("m-mtrL")?.Value ?? "";
+                s = attributes.GetNamedItem("m-mtrL")?.Value ?? "";
                 if (s != "") result.MMtrL = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
-                s = nl.GetNamedItem("w-mtrL")?.Value ?? "";
+                s = attributes.GetNamedItem("w-mtrL")?.Value ?? "";
                 if (s != "") result.WMtrL = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
-                s = nl.GetNamedItem("p-mtrL")?.Value ?? "";
+                s = attributes.GetNamedItem("p-mtrL")?.Value ?? "";
                 if (s != "") result.PMtrL = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
-                s = nl.GetNamedItem("m-mtrR")?.Value ?? "";
+                s = attributes.GetNamedItem("m-mtrR")?.Value ?? "";
                 if (s != "") result.MMtrR = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
-                s = nl.GetNamedItem("w-mtrR")?.Value ?? "";
+                s = attributes.GetNamedItem("w-mtrR")?.Value ?? "";
                 if (s != "") result.WMtrR = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
-                s = nl.GetNamedItem("p-mtrR")?.Value ?? "";
+                s = attributes.GetNamedItem("p-mtrR")?.Value ?? "";
                 if (s != "") result.PMtrR = Convert.ToDouble(s, CultureInfo.InvariantCulture);
 
                 return result;
@@ -309,38 +308,27 @@ namespace LORMEREL
             {
                 BushingVFPFCableState result = new BushingVFPFCableState();
 
-                XmlAttributeCollection nl = node.Attributes;
+                XmlAttributeCollection attributes = node.Attributes;
 
-                String s;
-                s = nl.GetNamedItem("HV1")?.Value ?? "";
-                result.HV1 = s;
+                result.HV1 = attributes.GetNamedItem("HV1")?.Value ?? "";
 
-                s = nl.GetNamedItem("HV2")?.Value ?? "";
-                result.HV2 = s;
+                result.HV2 = attributes.GetNamedItem("HV2")?.Value ?? "";
 
-                s = nl.GetNamedItem("LV1")?.Value ?? "";
-                result.LV1 = s;
+                result.LV1 = attributes.GetNamedItem("LV1")?.Value ?? "";
 
-                s = nl.GetNamedItem("LV2")?.Value ?? "";
-                result.LV2 = s;
+                result.LV2 = attributes.GetNamedItem("LV2")?.Value ?? "";
 
-                s = nl.GetNamedItem("LV3")?.Value ?? "";
-                result.LV3 = s;
+                result.LV3 = attributes.GetNamedItem("LV3")?.Value ?? "";
 
-                s = nl.GetNamedItem("LVN")?.Value ?? "";
-                result.LVN = s;
+                result.LVN = attributes.GetNamedItem("LVN")?.Value ?? "";
 
-                s = nl.GetNamedItem("M1")?.Value ?? "";
-                result.M1 = s;
+                result.M1 = attributes.GetNamedItem("M1")?.Value ?? "";
 
-                s = nl.GetNamedItem("M2")?.Value ?? "";
-                result.M2 = s;
+                result.M2 = attributes.GetNamedItem("M2")?.Value ?? "";
 
-                s = nl.GetNamedItem("M3")?.Value ?? "";
-                result.M3 = s;
+                result.M3 = attributes.GetNamedItem("M3")?.Value ?? "";
 
-                s = nl.GetNamedItem("MG")?.Value ?? "";
-                result.MG = s;
+                result.MG = attributes.GetNamedItem("MG")?.Value ?? "";
 
                 return result;
             }

@@ -238,9 +238,6 @@ namespace LORMEREL
             TwoWindingNameplate.ReadFromXmlDoc(url);
 
 
-            XmlReaderSettings settings = new XmlReaderSettings();
-
-
             XmlDocument xmlDoc = new XmlDocument();
 
             xmlDoc.Load(url);
@@ -268,9 +265,6 @@ namespace LORMEREL
         public void ImportThreeWinding(string url)
         {
             ThreeWindingNameplate.ReadFromXmlDoc(url);
-
-
-            XmlReaderSettings settings = new XmlReaderSettings();
 
 
             XmlDocument xmlDoc = new XmlDocument();
@@ -361,9 +355,6 @@ namespace LORMEREL
 
             for (int x = 0; x < this.TransformerSessions.Count; x++)
             {
-                
-
-                string temp = this.TransformerSessions[x].RawUTCDate;
 
                 if (date == this.TransformerSessions[x].RawUTCDate)
                 {

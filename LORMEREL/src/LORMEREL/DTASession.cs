@@ -118,8 +118,6 @@ namespace LORMEREL
             XmlNode xNode = node.SelectSingleNode("two-winding-transformer");
             if (xNode != null)
             {
-                XmlAttributeCollection attrs = xNode.Attributes;
-
                 Admin.ParseFromNode(xNode);
                 Model = Admin.Model;
                 SerialNum = Admin.SerialNumber;
@@ -173,8 +171,6 @@ namespace LORMEREL
             // Parse the Item Data
             if (xNode != null)
             {
-                XmlAttributeCollection attrs = xNode.Attributes;
-
                 Admin.ParseFromNode(xNode);
                 this.Model = Admin.Model;
                 this.SerialNum = Admin.SerialNumber;
@@ -383,8 +379,6 @@ namespace LORMEREL
             // Parse the Item Data
             if (xNode != null)
             {
-                XmlAttributeCollection attrs = xNode.Attributes;
-
                 Admin.ParseFromNode(xNode);
                 this.Model = Admin.Model;
                 this.SerialNum = Admin.SerialNumber;

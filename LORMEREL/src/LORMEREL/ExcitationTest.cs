@@ -360,9 +360,6 @@ namespace LORMEREL
             if (node != null)
             {
                 LineFreq data = new LineFreq();
-                XmlAttributeCollection att;
-                att = node.Attributes;
-
                 string temp;
                 XmlNode node2 = node.SelectSingleNode("m_dHighFreqkV");
                 if (node2 != null)

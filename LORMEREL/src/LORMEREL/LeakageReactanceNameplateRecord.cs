@@ -92,9 +92,9 @@ namespace LORMEREL
                     {
                         foreach (XmlNode childNode in tcReferenceSet.ChildNodes)
                         {
-                            TapChangerReference RODoc = new TapChangerReference();
-                            RODoc.ParseFromNode(childNode);
-                            TCReferenceSet.Add(RODoc);
+                            TapChangerReference tcReference = new TapChangerReference();
+                            tcReference.ParseFromNode(childNode);
+                            TCReferenceSet.Add(tcReference);
                         }
                     }
                 }

@@ -88,16 +88,14 @@ namespace LORMEREL
 
                 if (newNode != null)
                 {
-                    LeakageImpedanceField impedance = ParseImpedanceData(newNode);
-                    ImpedanceField = impedance;
+                    ImpedanceField = ParseImpedanceData(newNode);
                 }
 
                 newNode = node.SelectSingleNode("lr-reactance-fields");
 
                 if (newNode != null)
                 {
-                    LeakageReactanceField reactance = ParseReactanceData(newNode);
-                    ReactanceField = reactance;
+                    ReactanceField = ParseReactanceData(newNode);
                 }
 
                 newNode = node.SelectSingleNode("lr-eq-test-a");

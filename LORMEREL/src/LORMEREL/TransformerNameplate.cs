@@ -51,11 +51,11 @@ namespace LORMEREL
             XmlNode ArrestorNd = node.SelectSingleNode("arrester-nameplates");
             if (ArrestorNd != null)
             {
-                foreach (XmlNode bushNode in ArrestorNd.ChildNodes)
+                foreach (XmlNode arrestorNode in ArrestorNd.ChildNodes)
                 {
-                    ArrestorNameplateRecord bnr = new ArrestorNameplateRecord();
-                    bnr.ParseFromNode(bushNode);
-                    ArresterNameplates.Add(bnr);
+                    ArrestorNameplateRecord anr = new ArrestorNameplateRecord();
+                    anr.ParseFromNode(arrestorNode);
+                    ArresterNameplates.Add(anr);
                 }
             }
 

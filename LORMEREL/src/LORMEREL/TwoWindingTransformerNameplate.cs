@@ -34,8 +34,7 @@ namespace LORMEREL
 
             if (node != null)
             {
-                XmlAttributeCollection att = node.Attributes;
-                WindingNameplateData.ParseAttributes(att);
+                WindingNameplateData.ParseAttributes(node.Attributes);
 
                 ReadNode(node);
             }
