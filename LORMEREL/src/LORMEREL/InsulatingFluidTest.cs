@@ -75,9 +75,9 @@ namespace LORMEREL
 
         public InsulatingFluidTest()
         {
-            this.InsulatingFluidResults = new List<LORMEREL.InsulatingFluidResult>();
-            this.OilQualityResults = new List<LORMEREL.OilQualityResult>();
-            this.DissolvedGasResults = new List<LORMEREL.DissolvedGas>();
+            this.InsulatingFluidResults = new List<InsulatingFluidResult>();
+            this.OilQualityResults = new List<OilQualityResult>();
+            this.DissolvedGasResults = new List<DissolvedGas>();
             this.H2ODescr = String.Empty;
         }
         public void ParseFromNode(XmlNode node)
